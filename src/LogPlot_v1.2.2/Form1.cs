@@ -986,9 +986,9 @@ namespace LogPlot_v1._2._2
 
 
 			gPB1_DrawingSurface =
-				new Bitmap(PictureBox1.ClientRectangle.Width, PictureBox1.ClientRectangle.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+				new Bitmap(PictureBox1.ClientRectangle.Width, PictureBox1.ClientRectangle.Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 			gPB2_DrawingSurface =
-				new Bitmap(PictureBox1.ClientRectangle.Width, PictureBox1.ClientRectangle.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+				new Bitmap(PictureBox1.ClientRectangle.Width, PictureBox1.ClientRectangle.Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
 
 			Draw_Graph_Axis();
 			Draw_Graph_Axis2();
@@ -3441,6 +3441,7 @@ namespace LogPlot_v1._2._2
 			if (Graph_flag1 == exchangeBoolObjectFlag)
 			{
 				Refresh();
+				PictureBox1.Update();
 				Graphics GraphPlotPictureBoxGraphics;
 				GraphPlotPictureBoxGraphics = PictureBox1.CreateGraphics();
 				double distance;
@@ -3501,6 +3502,7 @@ namespace LogPlot_v1._2._2
 		{
 			bool exchangeBoolObjectFlag = true;
 			Refresh();
+			PictureBox2.Update();
 			Graphics GraphPlotPictureBoxGraphics;
 			GraphPlotPictureBoxGraphics = PictureBox2.CreateGraphics();
 			double distance;
@@ -3571,6 +3573,14 @@ namespace LogPlot_v1._2._2
 		private void MenuItem4_Click(System.Object sender, System.EventArgs e)
 		{
 			ProjectData.EndApp();
+		}
+		private void Button2_Click(System.Object sender, System.EventArgs e)
+		{
+			object xlsApp = Interaction.CreateObject("Excel.Application", "");
+			object xlsBook = NewLateBinding.LateGet(NewLateBinding.LateGet(xlsApp, null, "Workbooks", new object[0], null, null, null), null, "Add", new object[0], null, null, null);
+			object xlsSheet = NewLateBinding.LateGet(xlsBook, null, "Worksheets", new object[] {1}, null, null, null);
+			SendData2Excel(xlsBook, xlsSheet);
+			NewLateBinding.LateSet(xlsApp, null, "Visible", new object[] {true}, null, null);
 		}
 		private void SendData2Excel(object xlsbook, object xlsSheet)
 		{
