@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,8 +23,22 @@ namespace LogPlot.Tests
 
 		public readonly Form1 Form = new Form1();
 
+		// Every message box is closed as soon as it shows, so that a test never waits on one.
+		private readonly Timer messageBoxes = new Timer {Interval = 50};
+		private readonly List<string> messages = new List<string>();
+
 		public FormDriver()
 		{
+			messageBoxes.Tick += (sender, e) =>
+			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.GetType().Name == "MessageBoxForm");
+				if (box != null && box.Visible)
+				{
+					messages.Add((string) box.GetType().GetField("msgbox_text", Private).GetValue(box));
+					box.DialogResult = DialogResult.OK;
+				}
+			};
+			messageBoxes.Start();
 			Form.Show();
 			Application.DoEvents();
 		}
@@ -72,49 +87,35 @@ namespace LogPlot.Tests
 		public void WithFileDialog(string dialog, string path, Action action)
 		{
 			FileDialog fileDialog = Get<FileDialog>(dialog);
-			Answer(() =>
-			{
-				ComboBox name = (ComboBox) typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(fileDialog);
-				if (name == null || !name.Visible)
-					return false;
-				name.Text = path;
-				((Button) typeof(FileDialog).GetField("openSaveButton", Private).GetValue(fileDialog)).PerformClick();
-				return true;
-			}, action);
-		}
-
-		// Runs the action and returns the text of the message box it shows, which is closed.
-		public string MessageFrom(Action action)
-		{
-			string message = null;
-			Answer(() =>
-			{
-				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.GetType().Name == "MessageBoxForm");
-				if (box == null)
-					return false;
-				message = (string) box.GetType().GetField("msgbox_text", Private).GetValue(box);
-				box.DialogResult = DialogResult.OK;
-				return true;
-			}, action);
-			return message;
-		}
-
-		private static void Answer(Func<bool> answered, Action action)
-		{
+			ComboBox name = (ComboBox) typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(fileDialog);
+			Button accept = (Button) typeof(FileDialog).GetField("openSaveButton", Private).GetValue(fileDialog);
 			using (Timer timer = new Timer {Interval = 50})
 			{
 				timer.Tick += (sender, e) =>
 				{
-					if (answered())
+					if (name.Visible)
+					{
 						timer.Stop();
+						name.Text = path;
+						accept.PerformClick();
+					}
 				};
 				timer.Start();
 				action();
 			}
 		}
 
+		// Runs the action and returns the text of the one message box it shows.
+		public string MessageFrom(Action action)
+		{
+			messages.Clear();
+			action();
+			return messages.Single();
+		}
+
 		public void Dispose()
 		{
+			messageBoxes.Dispose();
 			Form.Dispose();
 		}
 	}
