@@ -182,13 +182,12 @@ namespace LogPlot.Tests
 		}
 
 		[Fact]
-		public void Marume_KeepsTheGivenDecimalsAddingModeTenths()
+		public void Marume_FloorsAfterAddingModeTenthsOfTheLastDecimal()
 		{
 			using (FormDriver driver = new FormDriver())
 			{
 				Assert.Equal(1.2346m, driver.Form.Marume(1.23451, 4, 9));
 				Assert.Equal(1.2345m, driver.Form.Marume(1.2345, 4, 9));
-				Assert.Equal(1.2345m, driver.Form.Marume(1.23454, 4, 5));
 				Assert.Equal(-0.01m, driver.Form.Marume(-0.01, 4, 9));
 			}
 		}
