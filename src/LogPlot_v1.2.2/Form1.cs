@@ -1022,8 +1022,12 @@ namespace LogPlot_v1._2._2
 			DrawAxisGraphics.DrawLine(BlackPen, origin_point, ver_endpoint);
 			DrawAxisGraphics.DrawLine(BlackPen, ver_endpoint, closs_endpoint);
 			DrawAxisGraphics.DrawLine(BlackPen, hor_endpoint, closs_endpoint);
-			DrawAxisGraphics.FillRectangle(new SolidBrush(Color.FromArgb(200, 255, 255, 128)), origin_point.X + 1,
+			SolidBrush FillBrush = new SolidBrush(Color.FromArgb(200, 255, 255, 128));
+			DrawAxisGraphics.FillRectangle(FillBrush, origin_point.X + 1,
 			                               ver_endpoint.Y + 1, hor_endpoint.X - origin_point.X - 1, origin_point.Y - ver_endpoint.Y - 1);
+			FillBrush.Dispose();
+			BlackPen.Dispose();
+			DrawAxisGraphics.Dispose();
 
 		}
 
@@ -1042,8 +1046,12 @@ namespace LogPlot_v1._2._2
 			DrawAxisGraphics.DrawLine(BlackPen, origin_point2, ver_endpoint2);
 			DrawAxisGraphics.DrawLine(BlackPen, ver_endpoint2, closs_endpoint2);
 			DrawAxisGraphics.DrawLine(BlackPen, hor_endpoint2, closs_endpoint2);
-			DrawAxisGraphics.FillRectangle(new SolidBrush(Color.FromArgb(200, 255, 255, 128)), origin_point2.X + 1,
+			SolidBrush FillBrush = new SolidBrush(Color.FromArgb(200, 255, 255, 128));
+			DrawAxisGraphics.FillRectangle(FillBrush, origin_point2.X + 1,
 			                               ver_endpoint2.Y + 1, hor_endpoint2.X - origin_point2.X - 1, origin_point2.Y - ver_endpoint2.Y - 1);
+			FillBrush.Dispose();
+			BlackPen.Dispose();
+			DrawAxisGraphics.Dispose();
 
 		}
 
@@ -1426,7 +1434,7 @@ namespace LogPlot_v1._2._2
 						{
 							if (j == 1)
 							{
-								tempLineStr_01 = tmpstring[j];
+								tempLineStr_01 = tmpstring[i];
 							}
 							j = j + 1;
 						}
@@ -2272,7 +2280,7 @@ namespace LogPlot_v1._2._2
 			{
 				string[] tmpstring=Strings.Split(Linestrings[meas_condition.scan_line + 4 + i], " ", -1, CompareMethod.Binary);
 
-				if ((String.CompareOrdinal(Linestrings[meas_condition.scan_line + 4 + i], "") == 0))
+				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
 					graph_region_end = meas_dateset.date_axis1[i - 1];
 					TextBox_end.Text = graph_region_end.ToString();
@@ -2338,7 +2346,7 @@ namespace LogPlot_v1._2._2
 			{
 				string[] tmpstring=Strings.Split(Linestrings[meas_condition.scan_line + 4 + i], " ", -1, CompareMethod.Binary);
 
-				if ((String.CompareOrdinal(Linestrings[meas_condition.scan_line + 4 + i], "") == 0))
+				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
 					//次行が空欄になったら途中でﾌﾞﾚｲｸする(a3scanでは後半が空白になることはない)
 
@@ -2493,7 +2501,7 @@ namespace LogPlot_v1._2._2
 			{
 				string[] tmpstring=Strings.Split(Linestrings[meas_condition.scan_line + 4 + i], " ", -1, CompareMethod.Binary);
 
-				if ((String.CompareOrdinal(Linestrings[meas_condition.scan_line + 4 + i], "") == 0))
+				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
 					graph_region_end = meas_dateset.date_axis1[i - 1];
 					TextBox_end.Text = graph_region_end.ToString();
@@ -2549,7 +2557,7 @@ namespace LogPlot_v1._2._2
 			{
 				string[] tmpstring=Strings.Split(Linestrings[meas_condition.scan_line + 4 + i], " ", -1, CompareMethod.Binary);
 
-				if ((String.CompareOrdinal(Linestrings[meas_condition.scan_line + 4 + i], "") == 0))
+				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
 					graph_region_end = meas_dateset.date_axis1[i - 1];
 					TextBox_end.Text = graph_region_end.ToString();
@@ -2610,7 +2618,7 @@ namespace LogPlot_v1._2._2
 					tmpstring = Strings.Split(Linestrings[meas_condition.scan_line + 11 + i], " ", -1, CompareMethod.Binary);
 				}
 
-				if ((String.CompareOrdinal(Linestrings[meas_condition.scan_line + 10 + i], "") == 0))
+				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + (meas_condition.scan_mode == "oscpd_scan" ? 10 : 11) + i]))
 				{
 					graph_region_end = meas_dateset.date_axis1[i - 1];
 					TextBox_end.Text = graph_region_end.ToString();
@@ -3075,6 +3083,9 @@ namespace LogPlot_v1._2._2
 				}
 				coef = coef + 1;
 			} while (coef <= 20);
+			LabelGraphics.Dispose();
+			PointPen.Dispose();
+			ScanAxisFont.Dispose();
 		}
 		private void draw_Y_scale2(long draw_scale_max_inteisity)
 		{
@@ -3185,6 +3196,9 @@ namespace LogPlot_v1._2._2
 				}
 				coef = coef + 1;
 			} while (coef <= 20);
+			LabelGraphics.Dispose();
+			PointPen.Dispose();
+			ScanAxisFont.Dispose();
 		}
 		private void draw_X_scale()
 		{
@@ -3324,6 +3338,9 @@ namespace LogPlot_v1._2._2
 					}
 				}
 			}
+			LabelGraphics.Dispose();
+			PointPen.Dispose();
+			ScanAxisFont.Dispose();
 		}
 		private void draw_X_scale2()
 		{
@@ -3339,7 +3356,7 @@ namespace LogPlot_v1._2._2
 			Pen PointPen = new Pen(Color.Black, 1);
 			FontSize = 8;
 			ScanAxisFont = new Font("Times New Roman", FontSize, FontStyle.Bold | FontStyle.Italic);
-			total_time = graph_region_end - graph_region_start;
+			total_time = Math.Abs(graph_region_end - graph_region_start);
 			double bunkaiseki = 0;
 			if (total_time <= 0.001)
 			{
@@ -3433,6 +3450,9 @@ namespace LogPlot_v1._2._2
 					LabelGraphics.DrawLine(PointPen, LabelPoint.X, LabelPoint.Y, LabelPoint.X, ver_endpoint2.Y);
 				}
 			}
+			LabelGraphics.Dispose();
+			PointPen.Dispose();
+			ScanAxisFont.Dispose();
 		}
 
 		private void PictureBox1_MouseMove(object sender, MouseEventArgs e)
@@ -3468,6 +3488,7 @@ namespace LogPlot_v1._2._2
 						}
 						if (distance_min < 6)
 						{
+							ScanAxisFont.Dispose();
 							ScanAxisFont = new Font("Times New Roman", num_temp, FontStyle.Bold);
 							GraphPlotPictureBoxGraphics.DrawString((graph_meas_dateset.date_axis1[distance_num]) + " , " + (graph_meas_dateset.date_det_intensity[distance_num]), ScanAxisFont, Brushes.Red, e.X + 5, e.Y - 15);
 						}
@@ -3496,11 +3517,15 @@ namespace LogPlot_v1._2._2
 					GraphPlotPictureBoxGraphics.DrawRectangle(new Pen(Color.MediumSeaGreen, 2), mouse_down_position.X, mouse_down_position.Y, (e.X - mouse_down_position.X), (e.Y - mouse_down_position.Y));
 
 				}
+				ScanAxisFont.Dispose();
+				GraphPlotPictureBoxGraphics.Dispose();
 			}
 		}
 		private void PictureBox2_MouseMove(object sender, MouseEventArgs e)
 		{
 			bool exchangeBoolObjectFlag = true;
+			if (Graph_flag2 != exchangeBoolObjectFlag)
+				return;
 			Refresh();
 			PictureBox2.Update();
 			Graphics GraphPlotPictureBoxGraphics;
@@ -3529,6 +3554,7 @@ namespace LogPlot_v1._2._2
 					}
 					if (distance_min < 6)
 					{
+						ScanAxisFont.Dispose();
 						ScanAxisFont = new Font("Times New Roman", num_temp, FontStyle.Bold);
 						GraphPlotPictureBoxGraphics.DrawString((graph_meas_dateset.date_axis1[distance_num]) + " , " + (graph_meas_dateset.date_det_intensity[distance_num]), ScanAxisFont, Brushes.Red, e.X + 5, e.Y - 15);
 					}
@@ -3556,6 +3582,8 @@ namespace LogPlot_v1._2._2
 				TextBox_end.Text = graph_region_end.ToString();
 				GraphPlotPictureBoxGraphics.DrawRectangle(new Pen(Color.MediumSeaGreen, 2), mouse_down_position.X, mouse_down_position.Y, (e.X - mouse_down_position.X), (e.Y - mouse_down_position.Y));
 			}
+			ScanAxisFont.Dispose();
+			GraphPlotPictureBoxGraphics.Dispose();
 
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -98,6 +99,17 @@ namespace LogPlot.Tests
 				Assert.Equal("23", driver.Get<TextBox>("TextBox_end").Text);
 				Assert.Equal(1900, driver.Get<double[]>("meas_dateset.date_det_intensity")[3]);
 			}
+
+			// the last scan of a log still being written ends at its last line
+			string log = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".log");
+			File.WriteAllLines(log, File.ReadAllLines(FormDriver.SampleLog).Take(13));
+			using (FormDriver driver = Opened(log))
+			{
+				driver.Pick(1);
+				Assert.Equal("15", driver.Get<TextBox>("TextBox_end").Text);
+				Assert.Equal(9800, driver.Get<double[]>("meas_dateset.date_det_intensity")[5]);
+			}
+			File.Delete(log);
 		}
 
 		[Fact]
@@ -178,7 +190,21 @@ namespace LogPlot.Tests
 				Assert.Equal("10", driver.Get<TextBox>("TextBox_start").Text);
 				Assert.Equal("20", driver.Get<TextBox>("TextBox_end").Text);
 				Assert.Equal(10.0, driver.Get("graph_region_division_number"));
+
+				// dragged right to left, the log graph's scale has the steps of the linear graph's
+				driver.Call("PictureBox1_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, (int) x[7], 100, 0));
+				driver.Call("PictureBox1_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, (int) x[2] + 6, 200, 0));
+				driver.Call("PictureBox1_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, (int) x[2] + 6, 200, 0));
+				Assert.Equal("12", driver.Get<TextBox>("TextBox_end").Text);
+				Assert.Equal(ScaleColumns(driver.Get<Bitmap>("gPB1_DrawingSurface")), ScaleColumns(driver.Get<Bitmap>("gPB2_DrawingSurface")));
 			}
+		}
+
+		// The columns where the labels under a graph's X axis are drawn dark.
+		private static int[] ScaleColumns(Bitmap surface)
+		{
+			int axis = surface.Height - 30;
+			return Enumerable.Range(0, surface.Width - 60).Where(column => Enumerable.Range(axis + 1, 10).Any(row => surface.GetPixel(column, row).GetBrightness() < 0.3)).ToArray();
 		}
 
 		[Fact]
