@@ -2282,7 +2282,7 @@ namespace LogPlot_v1._2._2
 
 				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
-					graph_region_end = meas_dateset.date_axis1[i - 1];
+					graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
 					TextBox_end.Text = graph_region_end.ToString();
 					initial_graph_region_end = graph_region_end;
 					return;
@@ -2374,7 +2374,7 @@ namespace LogPlot_v1._2._2
 						}
 						//グラフの領域座標の初期化処理
 						graph_region_start = meas_condition.scan_axis1_start;
-						graph_region_end = meas_dateset.date_axis1[i - 1];
+						graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
 						graph_region_division_number = meas_condition.division_number;//本来ならi - 1にすべき、あえて分割数ぴったりにしておき、領域を上書きしたときに１点少ないだけで済むようにしている。
 						TextBox_start.Text = graph_region_start.ToString();
 						TextBox_end.Text = graph_region_end.ToString();
@@ -2389,7 +2389,7 @@ namespace LogPlot_v1._2._2
 					{
 						//グラフの領域座標の初期化処理
 						graph_region_start = meas_condition.scan_axis1_start;
-						graph_region_end = meas_dateset.date_axis1[i - 1];
+						graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
 						graph_region_division_number = meas_condition.division_number;//本来ならi - 1にすべき、あえて分割数ぴったりにしておき、領域を上書きしたときに１点少ないだけで済むようにしている。
 						TextBox_start.Text = graph_region_start.ToString();
 						TextBox_end.Text = graph_region_end.ToString();
@@ -2503,7 +2503,7 @@ namespace LogPlot_v1._2._2
 
 				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
-					graph_region_end = meas_dateset.date_axis1[i - 1];
+					graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
 					TextBox_end.Text = graph_region_end.ToString();
 					break;
 				}
@@ -2559,7 +2559,7 @@ namespace LogPlot_v1._2._2
 
 				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
-					graph_region_end = meas_dateset.date_axis1[i - 1];
+					graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
 					TextBox_end.Text = graph_region_end.ToString();
 					break;
 				}
@@ -2620,7 +2620,7 @@ namespace LogPlot_v1._2._2
 
 				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + (meas_condition.scan_mode == "oscpd_scan" ? 10 : 11) + i]))
 				{
-					graph_region_end = meas_dateset.date_axis1[i - 1];
+					graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
 					TextBox_end.Text = graph_region_end.ToString();
 					break;
 				}

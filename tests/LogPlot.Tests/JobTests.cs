@@ -109,6 +109,13 @@ namespace LogPlot.Tests
 				Assert.Equal("15", driver.Get<TextBox>("TextBox_end").Text);
 				Assert.Equal(9800, driver.Get<double[]>("meas_dateset.date_det_intensity")[5]);
 			}
+			// with no row yet, it keeps its planned end
+			File.WriteAllLines(log, File.ReadAllLines(FormDriver.SampleLog).Take(7));
+			using (FormDriver driver = Opened(log))
+			{
+				driver.Pick(1);
+				Assert.Equal("20", driver.Get<TextBox>("TextBox_end").Text);
+			}
 			File.Delete(log);
 		}
 
