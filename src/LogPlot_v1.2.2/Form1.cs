@@ -85,17 +85,17 @@ namespace LogPlot_v1._2._2
 		private measurement_condition meas_condition;
 
 
-		public struct dateset
+		public struct dataset
 		{
-			public int[] date_number;
-			public double[] date_axis1;
-			public double[] date_axis2;
-			public double[] date_det_intensity;
-			public long[] date_moni_intensity;
+			public int[] data_number;
+			public double[] data_axis1;
+			public double[] data_axis2;
+			public double[] data_det_intensity;
+			public long[] data_moni_intensity;
 
 		}
-		private dateset meas_dateset;
-		private dateset graph_meas_dateset;
+		private dataset meas_dataset;
+		private dataset graph_meas_dataset;
 
 
 		private string[] refscan_raw_data;
@@ -1169,7 +1169,7 @@ namespace LogPlot_v1._2._2
 					FileSystem.Print(1, "BEGIN" + "\r\n");
 					for (i = 0; i <= meas_condition.division_number; i++)
 					{
-						FileSystem.Print(1, Strings.Format(meas_dateset.date_axis1[i], "0.0000") + " " + Strings.Format(meas_dateset.date_det_intensity[i], "0.000000000000") + " " + Conversions.ToString(meas_dateset.date_moni_intensity[i]) + " " + meas_condition.integration_time + "\r\n");
+						FileSystem.Print(1, Strings.Format(meas_dataset.data_axis1[i], "0.0000") + " " + Strings.Format(meas_dataset.data_det_intensity[i], "0.000000000000") + " " + Conversions.ToString(meas_dataset.data_moni_intensity[i]) + " " + meas_condition.integration_time + "\r\n");
 					}
 					FileSystem.Print(1, "END" + "\r\n");
 					FileSystem.Print(1, "X Edit" + "\r\n");
@@ -1315,7 +1315,7 @@ namespace LogPlot_v1._2._2
 					if (ucase1 == "ascan")
 					{
 						ReadMeascondition_ascan();
-						readdate_ascan();
+						readdata_ascan();
 						Draw_Graph_Flame();
 						Draw_Graph_Flame2();
 						Graw_Graph_Point();
@@ -1324,7 +1324,7 @@ namespace LogPlot_v1._2._2
 					else if (ucase1 == "a2scan")
 					{
 						ReadMeascondition_a2scan();
-						readdate_a2scan();
+						readdata_a2scan();
 						Draw_Graph_Flame();
 						Draw_Graph_Flame2();
 						Graw_Graph_Point();
@@ -1333,7 +1333,7 @@ namespace LogPlot_v1._2._2
 					else if (ucase1 == "a3scan")
 					{
 						ReadMeascondition_a3scan();
-						readdate_a3scan();
+						readdata_a3scan();
 						Draw_Graph_Flame();
 						Draw_Graph_Flame2();
 						Graw_Graph_Point();
@@ -1343,7 +1343,7 @@ namespace LogPlot_v1._2._2
 					else if (ucase1 == "a4scan")
 					{
 						ReadMeascondition_a4scan();
-						readdate_a4scan();
+						readdata_a4scan();
 						Draw_Graph_Flame();
 						Draw_Graph_Flame2();
 						Graw_Graph_Point();
@@ -1352,7 +1352,7 @@ namespace LogPlot_v1._2._2
 					else if (ucase1 == "ascan_dth1")
 					{
 						ReadMeascondition_ascan_dth1();
-						readdate_ascan();
+						readdata_ascan();
 						Draw_Graph_Flame();
 						Draw_Graph_Flame2();
 						Graw_Graph_Point();
@@ -1363,7 +1363,7 @@ namespace LogPlot_v1._2._2
 						ReadMeascondition_ascan();
 						Draw_Graph_Flame();
 						Draw_Graph_Flame2();
-						readdate_ascan();
+						readdata_ascan();
 						refscan_read_raw_data();
 						Graw_Graph_Point();
 						Graw_Graph_Point2();
@@ -1372,7 +1372,7 @@ namespace LogPlot_v1._2._2
 					else if (ucase1 == "oscpd_scan")
 					{
 						ReadMeascondition_oscpd();
-						readdate_oscpd();
+						readdata_oscpd();
 						Draw_Graph_Flame();
 						Draw_Graph_Flame2();
 						Graw_Graph_Point();
@@ -2267,14 +2267,14 @@ namespace LogPlot_v1._2._2
 		}//OSC PD作成へ増やした分
 
 
-		private void readdate_ascan()
+		private void readdata_ascan()
 		{
 			//ﾃﾞｰﾀ情報を得る
 			int i;
-			meas_dateset.date_number = new int[meas_condition.division_number + 1];
-			meas_dateset.date_axis1 = new double[meas_condition.division_number + 1];
-			meas_dateset.date_det_intensity = new double[meas_condition.division_number + 1];
-			meas_dateset.date_moni_intensity = new long[meas_condition.division_number + 1];
+			meas_dataset.data_number = new int[meas_condition.division_number + 1];
+			meas_dataset.data_axis1 = new double[meas_condition.division_number + 1];
+			meas_dataset.data_det_intensity = new double[meas_condition.division_number + 1];
+			meas_dataset.data_moni_intensity = new long[meas_condition.division_number + 1];
 
 			for (i = 0; i <= meas_condition.division_number; i++)
 			{
@@ -2282,7 +2282,7 @@ namespace LogPlot_v1._2._2
 
 				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
-					graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
+					graph_region_end = i > 0 ? meas_dataset.data_axis1[i - 1] : meas_condition.scan_axis1_end;
 					TextBox_end.Text = graph_region_end.ToString();
 					initial_graph_region_end = graph_region_end;
 					return;
@@ -2298,16 +2298,16 @@ namespace LogPlot_v1._2._2
 							switch (j)
 							{
 								case 0:
-									meas_dateset.date_number[i] = Conversions.ToInteger(tmpstring[k]);
+									meas_dataset.data_number[i] = Conversions.ToInteger(tmpstring[k]);
 									break;
 								case 1:
-									meas_dateset.date_axis1[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_axis1[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 2:
-									meas_dateset.date_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 3:
-									meas_dateset.date_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
+									meas_dataset.data_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
 									break;
 								case 4:
 									break;
@@ -2333,14 +2333,14 @@ namespace LogPlot_v1._2._2
 
 		}
 
-		private void readdate_a2scan()
+		private void readdata_a2scan()
 		{
 			string scan_axis_swap;
-			meas_dateset.date_number = new int[meas_condition.division_number + 1];
-			meas_dateset.date_axis1 = new double[meas_condition.division_number + 1];
-			meas_dateset.date_axis2 = new double[meas_condition.division_number + 1];
-			meas_dateset.date_det_intensity = new double[meas_condition.division_number + 1];
-			meas_dateset.date_moni_intensity = new long[meas_condition.division_number + 1];
+			meas_dataset.data_number = new int[meas_condition.division_number + 1];
+			meas_dataset.data_axis1 = new double[meas_condition.division_number + 1];
+			meas_dataset.data_axis2 = new double[meas_condition.division_number + 1];
+			meas_dataset.data_det_intensity = new double[meas_condition.division_number + 1];
+			meas_dataset.data_moni_intensity = new long[meas_condition.division_number + 1];
 			int i;
 			for (i = 0; i <= meas_condition.division_number; i++)
 			{
@@ -2368,13 +2368,13 @@ namespace LogPlot_v1._2._2
 						int j;
 						for (j = 0; j <= i; j++)
 						{
-							scan_axis_swap = (meas_dateset.date_axis2[j]).ToString();
-							meas_dateset.date_axis2[j] = meas_dateset.date_axis1[j];
-							meas_dateset.date_axis1[j] = Conversions.ToDouble(scan_axis_swap);
+							scan_axis_swap = (meas_dataset.data_axis2[j]).ToString();
+							meas_dataset.data_axis2[j] = meas_dataset.data_axis1[j];
+							meas_dataset.data_axis1[j] = Conversions.ToDouble(scan_axis_swap);
 						}
 						//グラフの領域座標の初期化処理
 						graph_region_start = meas_condition.scan_axis1_start;
-						graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
+						graph_region_end = i > 0 ? meas_dataset.data_axis1[i - 1] : meas_condition.scan_axis1_end;
 						graph_region_division_number = meas_condition.division_number;//本来ならi - 1にすべき、あえて分割数ぴったりにしておき、領域を上書きしたときに１点少ないだけで済むようにしている。
 						TextBox_start.Text = graph_region_start.ToString();
 						TextBox_end.Text = graph_region_end.ToString();
@@ -2389,7 +2389,7 @@ namespace LogPlot_v1._2._2
 					{
 						//グラフの領域座標の初期化処理
 						graph_region_start = meas_condition.scan_axis1_start;
-						graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
+						graph_region_end = i > 0 ? meas_dataset.data_axis1[i - 1] : meas_condition.scan_axis1_end;
 						graph_region_division_number = meas_condition.division_number;//本来ならi - 1にすべき、あえて分割数ぴったりにしておき、領域を上書きしたときに１点少ないだけで済むようにしている。
 						TextBox_start.Text = graph_region_start.ToString();
 						TextBox_end.Text = graph_region_end.ToString();
@@ -2414,19 +2414,19 @@ namespace LogPlot_v1._2._2
 							switch (j)
 							{
 								case 0:
-									meas_dateset.date_number[i] = Conversions.ToInteger(tmpstring[k]);
+									meas_dataset.data_number[i] = Conversions.ToInteger(tmpstring[k]);
 									break;
 								case 1:
-									meas_dateset.date_axis1[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_axis1[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 2:
-									meas_dateset.date_axis2[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_axis2[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 3:
-									meas_dateset.date_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 4:
-									meas_dateset.date_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
+									meas_dataset.data_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
 									break;
 							}
 							j = j + 1;
@@ -2453,9 +2453,9 @@ namespace LogPlot_v1._2._2
 				int j;
 				for (j = 0; j <= meas_condition.division_number; j++)
 				{
-					scan_axis_swap = (meas_dateset.date_axis2[j]).ToString();
-					meas_dateset.date_axis2[j] = meas_dateset.date_axis1[j];
-					meas_dateset.date_axis1[j] = Conversions.ToDouble(scan_axis_swap);
+					scan_axis_swap = (meas_dataset.data_axis2[j]).ToString();
+					meas_dataset.data_axis2[j] = meas_dataset.data_axis1[j];
+					meas_dataset.data_axis1[j] = Conversions.ToDouble(scan_axis_swap);
 				}
 			}
 
@@ -2487,13 +2487,13 @@ namespace LogPlot_v1._2._2
 
 		}//of Sub
 
-		private void readdate_a3scan()
+		private void readdata_a3scan()
 		{
-			meas_dateset.date_number = new int[meas_condition.division_number + 1];
-			meas_dateset.date_axis1 = new double[meas_condition.division_number + 1];
-			meas_dateset.date_axis2 = new double[meas_condition.division_number + 1];
-			meas_dateset.date_det_intensity = new double[meas_condition.division_number + 1];
-			meas_dateset.date_moni_intensity = new long[meas_condition.division_number + 1];
+			meas_dataset.data_number = new int[meas_condition.division_number + 1];
+			meas_dataset.data_axis1 = new double[meas_condition.division_number + 1];
+			meas_dataset.data_axis2 = new double[meas_condition.division_number + 1];
+			meas_dataset.data_det_intensity = new double[meas_condition.division_number + 1];
+			meas_dataset.data_moni_intensity = new long[meas_condition.division_number + 1];
 
 
 			int i;
@@ -2503,7 +2503,7 @@ namespace LogPlot_v1._2._2
 
 				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
-					graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
+					graph_region_end = i > 0 ? meas_dataset.data_axis1[i - 1] : meas_condition.scan_axis1_end;
 					TextBox_end.Text = graph_region_end.ToString();
 					break;
 				}
@@ -2519,19 +2519,19 @@ namespace LogPlot_v1._2._2
 							switch (j)
 							{
 								case 0:
-									meas_dateset.date_number[i] = Conversions.ToInteger(tmpstring[k]);
+									meas_dataset.data_number[i] = Conversions.ToInteger(tmpstring[k]);
 									break;
 								case 1:
-									meas_dateset.date_axis1[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_axis1[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 2:
-									meas_dateset.date_axis2[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_axis2[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 4:
-									meas_dateset.date_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 5:
-									meas_dateset.date_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
+									meas_dataset.data_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
 									break;
 								default:
 									break;
@@ -2543,13 +2543,13 @@ namespace LogPlot_v1._2._2
 			}
 		}
 
-		private void readdate_a4scan()
+		private void readdata_a4scan()
 		{
-			meas_dateset.date_number = new int[meas_condition.division_number + 1];
-			meas_dateset.date_axis1 = new double[meas_condition.division_number + 1];
-			meas_dateset.date_axis2 = new double[meas_condition.division_number + 1];
-			meas_dateset.date_det_intensity = new double[meas_condition.division_number + 1];
-			meas_dateset.date_moni_intensity = new long[meas_condition.division_number + 1];
+			meas_dataset.data_number = new int[meas_condition.division_number + 1];
+			meas_dataset.data_axis1 = new double[meas_condition.division_number + 1];
+			meas_dataset.data_axis2 = new double[meas_condition.division_number + 1];
+			meas_dataset.data_det_intensity = new double[meas_condition.division_number + 1];
+			meas_dataset.data_moni_intensity = new long[meas_condition.division_number + 1];
 
 
 			int i;
@@ -2559,7 +2559,7 @@ namespace LogPlot_v1._2._2
 
 				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + 4 + i]))
 				{
-					graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
+					graph_region_end = i > 0 ? meas_dataset.data_axis1[i - 1] : meas_condition.scan_axis1_end;
 					TextBox_end.Text = graph_region_end.ToString();
 					break;
 				}
@@ -2575,19 +2575,19 @@ namespace LogPlot_v1._2._2
 							switch (j)
 							{
 								case 0:
-									meas_dateset.date_number[i] = Conversions.ToInteger(tmpstring[k]);
+									meas_dataset.data_number[i] = Conversions.ToInteger(tmpstring[k]);
 									break;
 								case 1:
-									meas_dateset.date_axis1[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_axis1[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 2:
-									meas_dateset.date_axis2[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_axis2[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 5:
-									meas_dateset.date_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 6:
-									meas_dateset.date_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
+									meas_dataset.data_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
 									break;
 
 							}
@@ -2599,12 +2599,12 @@ namespace LogPlot_v1._2._2
 
 
 		}
-		private void readdate_oscpd()
+		private void readdata_oscpd()
 		{
-			meas_dateset.date_number = new int[meas_condition.division_number + 1];
-			meas_dateset.date_axis1 = new double[meas_condition.division_number + 1];
-			meas_dateset.date_det_intensity = new double[meas_condition.division_number + 1];
-			meas_dateset.date_moni_intensity = new long[meas_condition.division_number + 1];
+			meas_dataset.data_number = new int[meas_condition.division_number + 1];
+			meas_dataset.data_axis1 = new double[meas_condition.division_number + 1];
+			meas_dataset.data_det_intensity = new double[meas_condition.division_number + 1];
+			meas_dataset.data_moni_intensity = new long[meas_condition.division_number + 1];
 			int i;
 			for (i = 0; i <= meas_condition.division_number; i++)
 			{
@@ -2620,7 +2620,7 @@ namespace LogPlot_v1._2._2
 
 				if (String.IsNullOrEmpty(Linestrings[meas_condition.scan_line + (meas_condition.scan_mode == "oscpd_scan" ? 10 : 11) + i]))
 				{
-					graph_region_end = i > 0 ? meas_dateset.date_axis1[i - 1] : meas_condition.scan_axis1_end;
+					graph_region_end = i > 0 ? meas_dataset.data_axis1[i - 1] : meas_condition.scan_axis1_end;
 					TextBox_end.Text = graph_region_end.ToString();
 					break;
 				}
@@ -2635,16 +2635,16 @@ namespace LogPlot_v1._2._2
 							switch (j)
 							{
 								case 0:
-									meas_dateset.date_number[i] = Conversions.ToInteger(tmpstring[k]);
+									meas_dataset.data_number[i] = Conversions.ToInteger(tmpstring[k]);
 									break;
 								case 1:
-									meas_dateset.date_axis1[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_axis1[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 5:
-									meas_dateset.date_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
+									meas_dataset.data_det_intensity[i] = Conversions.ToDouble(tmpstring[k]);
 									break;
 								case 6:
-									meas_dateset.date_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
+									meas_dataset.data_moni_intensity[i] = Conversions.ToLong(tmpstring[k]);
 									break;
 								case 7:
 									break;
@@ -2766,18 +2766,18 @@ namespace LogPlot_v1._2._2
 			int coef_x = 0, i = 0;
 			double draw_scale_max_inteisity = 0;
 			double draw_scale_min_inteisity = 1000000;
-			graph_meas_dateset.date_axis1 = new double[(int) Math.Round(graph_region_division_number + 1) + 1];
-			graph_meas_dateset.date_det_intensity = new double[(int) Math.Round(graph_region_division_number + 1) + 1];
+			graph_meas_dataset.data_axis1 = new double[(int) Math.Round(graph_region_division_number + 1) + 1];
+			graph_meas_dataset.data_det_intensity = new double[(int) Math.Round(graph_region_division_number + 1) + 1];
 
 			if (graph_region_start < graph_region_end)
 			{
 				for (int i_tmp = 0; i_tmp <= meas_condition.division_number; i_tmp++)
 				{
 					//graph_region_start～endの間で配列に加える
-					if ((meas_dateset.date_axis1[i_tmp] >= graph_region_start & meas_dateset.date_axis1[i_tmp] <= graph_region_end))
+					if ((meas_dataset.data_axis1[i_tmp] >= graph_region_start & meas_dataset.data_axis1[i_tmp] <= graph_region_end))
 					{
-						graph_meas_dateset.date_axis1[i] = meas_dateset.date_axis1[i_tmp];
-						graph_meas_dateset.date_det_intensity[i] = meas_dateset.date_det_intensity[i_tmp];
+						graph_meas_dataset.data_axis1[i] = meas_dataset.data_axis1[i_tmp];
+						graph_meas_dataset.data_det_intensity[i] = meas_dataset.data_det_intensity[i_tmp];
 						i = i + 1;
 					}
 				}
@@ -2787,10 +2787,10 @@ namespace LogPlot_v1._2._2
 				for (int i_tmp = 0; i_tmp <= meas_condition.division_number; i_tmp++)
 				{
 					//graph_region_start～endの間で配列に加える
-					if (meas_dateset.date_axis1[i_tmp] >= graph_region_end & meas_dateset.date_axis1[i_tmp] <= graph_region_start)
+					if (meas_dataset.data_axis1[i_tmp] >= graph_region_end & meas_dataset.data_axis1[i_tmp] <= graph_region_start)
 					{
-						graph_meas_dateset.date_axis1[i] = meas_dateset.date_axis1[i_tmp];
-						graph_meas_dateset.date_det_intensity[i] = meas_dateset.date_det_intensity[i_tmp];
+						graph_meas_dataset.data_axis1[i] = meas_dataset.data_axis1[i_tmp];
+						graph_meas_dataset.data_det_intensity[i] = meas_dataset.data_det_intensity[i_tmp];
 						i = i + 1;
 					}
 				}
@@ -2812,15 +2812,15 @@ namespace LogPlot_v1._2._2
 			def_hor_axis = (hor_endpoint.X - origin_point.X) / graph_region_division_number;//X軸方向のかさ上げ率(Pixel)初期化処理
 			for (coef_x = 0; coef_x <= (int) Math.Round(graph_region_division_number); coef_x++)
 			{
-				if (graph_meas_dateset.date_det_intensity[coef_x] > draw_scale_max_inteisity) draw_scale_max_inteisity = graph_meas_dateset.date_det_intensity[coef_x];
-				if (graph_meas_dateset.date_det_intensity[coef_x] < draw_scale_min_inteisity) draw_scale_min_inteisity = graph_meas_dateset.date_det_intensity[coef_x];
+				if (graph_meas_dataset.data_det_intensity[coef_x] > draw_scale_max_inteisity) draw_scale_max_inteisity = graph_meas_dataset.data_det_intensity[coef_x];
+				if (graph_meas_dataset.data_det_intensity[coef_x] < draw_scale_min_inteisity) draw_scale_min_inteisity = graph_meas_dataset.data_det_intensity[coef_x];
 				coef_ver_axis = (origin_point.Y - (ver_endpoint.Y + 20)) / draw_scale_max_inteisity;
 			}
 			for (coef_x = 0; coef_x <= (int) Math.Round(graph_region_division_number); coef_x++)
 			{
 				Graph_flag1 = true;
 				PointCircle.X = (int) Math.Round(origin_point.X + def_hor_axis * coef_x - DiameterPoint / 2.0);
-				PointCircle.Y = (int) Math.Round(origin_point.Y - graph_meas_dateset.date_det_intensity[coef_x] * coef_ver_axis - DiameterPoint / 2.0);
+				PointCircle.Y = (int) Math.Round(origin_point.Y - graph_meas_dataset.data_det_intensity[coef_x] * coef_ver_axis - DiameterPoint / 2.0);
 				DrawPointGraphics.FillEllipse(new SolidBrush(Color.FromArgb(255, 0, 0, 255)), PointCircle.X, PointCircle.Y, DiameterPoint, DiameterPoint);
 				graph_point_position_X[coef_x] = PointCircle.X;
 				graph_point_position_Y[coef_x] = PointCircle.Y;
@@ -2867,16 +2867,16 @@ namespace LogPlot_v1._2._2
 
 			for (i = 0; i <= (int) Math.Round(graph_region_division_number); i++)
 			{
-				if (graph_meas_dateset.date_det_intensity[i] < draw_scale_min_inteisity & !(graph_meas_dateset.date_det_intensity[i] == 0))
-					draw_scale_min_inteisity = graph_meas_dateset.date_det_intensity[i];
+				if (graph_meas_dataset.data_det_intensity[i] < draw_scale_min_inteisity & !(graph_meas_dataset.data_det_intensity[i] == 0))
+					draw_scale_min_inteisity = graph_meas_dataset.data_det_intensity[i];
 			}
 			if (String.CompareOrdinal(meas_condition.scan_mode, "ascan") == 0 | String.CompareOrdinal(meas_condition.scan_mode, "a2scan") == 0)
 			{
 				for (i = 0; i <= (int) Math.Round(graph_region_division_number); i++)
 				{
-					if (Math.Log10(graph_meas_dateset.date_det_intensity[i]) > draw_scale_max_inteisity)
+					if (Math.Log10(graph_meas_dataset.data_det_intensity[i]) > draw_scale_max_inteisity)
 					{
-						draw_scale_max_inteisity = Math.Log10(graph_meas_dateset.date_det_intensity[i]);
+						draw_scale_max_inteisity = Math.Log10(graph_meas_dataset.data_det_intensity[i]);
 						coef_ver_axis2 = (origin_point2.Y - (ver_endpoint2.Y + 20)) / draw_scale_max_inteisity;
 					}
 				}
@@ -2885,9 +2885,9 @@ namespace LogPlot_v1._2._2
 			{
 				for (i = 0; i <= (int) Math.Round(graph_region_division_number); i++)
 				{
-					if (Math.Log10(graph_meas_dateset.date_det_intensity[i] / draw_scale_min_inteisity) > draw_scale_max_inteisity)
+					if (Math.Log10(graph_meas_dataset.data_det_intensity[i] / draw_scale_min_inteisity) > draw_scale_max_inteisity)
 					{
-						draw_scale_max_inteisity = Math.Log10(graph_meas_dateset.date_det_intensity[i] / draw_scale_min_inteisity);
+						draw_scale_max_inteisity = Math.Log10(graph_meas_dataset.data_det_intensity[i] / draw_scale_min_inteisity);
 						coef_ver_axis2 = (origin_point2.Y - (ver_endpoint2.Y + 20)) / draw_scale_max_inteisity;
 					}
 				}
@@ -2902,9 +2902,9 @@ namespace LogPlot_v1._2._2
 				//ascan=0 or a2scanのときと3,4次元ｽｷｬﾝのときでは別に計算する
 				if (String.CompareOrdinal(meas_condition.scan_mode, "ascan") == 0 | String.CompareOrdinal(meas_condition.scan_mode, "a2scan") == 0)
 				{
-					if (graph_meas_dateset.date_det_intensity[i] != 0)
+					if (graph_meas_dataset.data_det_intensity[i] != 0)
 					{
-						PointCircle.Y = (int) Math.Round(origin_point2.Y - (Math.Log10(graph_meas_dateset.date_det_intensity[i])) * coef_ver_axis2 - DiameterPoint / 2.0);
+						PointCircle.Y = (int) Math.Round(origin_point2.Y - (Math.Log10(graph_meas_dataset.data_det_intensity[i])) * coef_ver_axis2 - DiameterPoint / 2.0);
 					}
 					else
 					{
@@ -2913,9 +2913,9 @@ namespace LogPlot_v1._2._2
 				}
 				else
 				{
-					if (graph_meas_dateset.date_det_intensity[i] != 0)
+					if (graph_meas_dataset.data_det_intensity[i] != 0)
 					{
-						PointCircle.Y = (int) Math.Round(origin_point2.Y - Math.Log10(graph_meas_dateset.date_det_intensity[i] / draw_scale_min_inteisity) * coef_ver_axis2 - DiameterPoint / 2.0);
+						PointCircle.Y = (int) Math.Round(origin_point2.Y - Math.Log10(graph_meas_dataset.data_det_intensity[i] / draw_scale_min_inteisity) * coef_ver_axis2 - DiameterPoint / 2.0);
 					}
 					else
 					{
@@ -3490,7 +3490,7 @@ namespace LogPlot_v1._2._2
 						{
 							ScanAxisFont.Dispose();
 							ScanAxisFont = new Font("Times New Roman", num_temp, FontStyle.Bold);
-							GraphPlotPictureBoxGraphics.DrawString((graph_meas_dateset.date_axis1[distance_num]) + " , " + (graph_meas_dateset.date_det_intensity[distance_num]), ScanAxisFont, Brushes.Red, e.X + 5, e.Y - 15);
+							GraphPlotPictureBoxGraphics.DrawString((graph_meas_dataset.data_axis1[distance_num]) + " , " + (graph_meas_dataset.data_det_intensity[distance_num]), ScanAxisFont, Brushes.Red, e.X + 5, e.Y - 15);
 						}
 						else
 						{
@@ -3512,7 +3512,7 @@ namespace LogPlot_v1._2._2
 							distance_num = i;
 						}
 					}
-					graph_region_end = graph_meas_dateset.date_axis1[distance_num];
+					graph_region_end = graph_meas_dataset.data_axis1[distance_num];
 					TextBox_end.Text = graph_region_end.ToString();
 					GraphPlotPictureBoxGraphics.DrawRectangle(new Pen(Color.MediumSeaGreen, 2), mouse_down_position.X, mouse_down_position.Y, (e.X - mouse_down_position.X), (e.Y - mouse_down_position.Y));
 
@@ -3556,7 +3556,7 @@ namespace LogPlot_v1._2._2
 					{
 						ScanAxisFont.Dispose();
 						ScanAxisFont = new Font("Times New Roman", num_temp, FontStyle.Bold);
-						GraphPlotPictureBoxGraphics.DrawString((graph_meas_dateset.date_axis1[distance_num]) + " , " + (graph_meas_dateset.date_det_intensity[distance_num]), ScanAxisFont, Brushes.Red, e.X + 5, e.Y - 15);
+						GraphPlotPictureBoxGraphics.DrawString((graph_meas_dataset.data_axis1[distance_num]) + " , " + (graph_meas_dataset.data_det_intensity[distance_num]), ScanAxisFont, Brushes.Red, e.X + 5, e.Y - 15);
 					}
 					else
 					{
@@ -3578,7 +3578,7 @@ namespace LogPlot_v1._2._2
 						distance_num = i;
 					}
 				}
-				graph_region_end = graph_meas_dateset.date_axis1[distance_num];
+				graph_region_end = graph_meas_dataset.data_axis1[distance_num];
 				TextBox_end.Text = graph_region_end.ToString();
 				GraphPlotPictureBoxGraphics.DrawRectangle(new Pen(Color.MediumSeaGreen, 2), mouse_down_position.X, mouse_down_position.Y, (e.X - mouse_down_position.X), (e.Y - mouse_down_position.Y));
 			}
@@ -3629,15 +3629,15 @@ namespace LogPlot_v1._2._2
 				int i;
 				for (i = 1; i <= this.meas_condition.division_number + 1; i++)
 				{
-					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 1, meas_dateset.date_axis1[(i - 1)]}, null, null);
-					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 2, meas_dateset.date_axis1[(i - 1)]
-					                            - 0.5 * (meas_dateset.date_axis1[this.meas_condition.division_number])}, null, null);
-					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 3, meas_dateset.date_axis1[(i - 1)]
-					                            / meas_dateset.date_axis1[this.meas_condition.division_number]}, null, null);
-					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 4, meas_dateset.date_det_intensity[(i - 1)]}, null, null);
-					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 5, meas_dateset.date_det_intensity[(i - 1)]
-					                               * System.Math.Sin((3.141592653589793*meas_dateset.date_axis1[i - 1])/180.0)}, null, null);
-					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 6, meas_dateset.date_moni_intensity[(i - 1)]}, null, null);
+					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 1, meas_dataset.data_axis1[(i - 1)]}, null, null);
+					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 2, meas_dataset.data_axis1[(i - 1)]
+					                            - 0.5 * (meas_dataset.data_axis1[this.meas_condition.division_number])}, null, null);
+					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 3, meas_dataset.data_axis1[(i - 1)]
+					                            / meas_dataset.data_axis1[this.meas_condition.division_number]}, null, null);
+					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 4, meas_dataset.data_det_intensity[(i - 1)]}, null, null);
+					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 5, meas_dataset.data_det_intensity[(i - 1)]
+					                               * System.Math.Sin((3.141592653589793*meas_dataset.data_axis1[i - 1])/180.0)}, null, null);
+					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 6, meas_dataset.data_moni_intensity[(i - 1)]}, null, null);
 					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 7, this.meas_condition.integration_time}, null, null);
 				}
 			}
@@ -3646,9 +3646,9 @@ namespace LogPlot_v1._2._2
 				int i;
 				for (i = 1; i <= this.meas_condition.division_number + 1; i++)
 				{
-					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 1, meas_dateset.date_axis1[(i - 1)]}, null, null);
-					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 2, meas_dateset.date_det_intensity[(i - 1)]}, null, null);
-					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 3, meas_dateset.date_moni_intensity[(i - 1)]}, null, null);
+					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 1, meas_dataset.data_axis1[(i - 1)]}, null, null);
+					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 2, meas_dataset.data_det_intensity[(i - 1)]}, null, null);
+					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 3, meas_dataset.data_moni_intensity[(i - 1)]}, null, null);
 					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 4, this.meas_condition.integration_time}, null, null);
 				}
 			}
@@ -3701,7 +3701,7 @@ namespace LogPlot_v1._2._2
 					FileSystem.FileOpen(1, FileType, OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
 					for (i = 0; i <= meas_condition.division_number; i++)
 					{
-						FileSystem.Print(1, Strings.Format(meas_dateset.date_axis1[i], "0.0000") + " " + Strings.Format(meas_dateset.date_det_intensity[i], "0.00") + " " + Conversions.ToString(meas_dateset.date_moni_intensity[i]) + " " + meas_condition.integration_time + "\r\n");
+						FileSystem.Print(1, Strings.Format(meas_dataset.data_axis1[i], "0.0000") + " " + Strings.Format(meas_dataset.data_det_intensity[i], "0.00") + " " + Conversions.ToString(meas_dataset.data_moni_intensity[i]) + " " + meas_condition.integration_time + "\r\n");
 					}
 				}
 				catch (Exception exc) 
@@ -3770,7 +3770,7 @@ namespace LogPlot_v1._2._2
 							distance_num = i;
 						}
 					}
-					graph_region_start = graph_meas_dateset.date_axis1[distance_num];
+					graph_region_start = graph_meas_dataset.data_axis1[distance_num];
 					TextBox_start.Text = graph_region_start.ToString();
 				}
 				if (e.Button == MouseButtons.Right)
@@ -3813,7 +3813,7 @@ namespace LogPlot_v1._2._2
 							distance_num = i;
 						}
 					}
-					graph_region_start = graph_meas_dateset.date_axis1[distance_num];
+					graph_region_start = graph_meas_dataset.data_axis1[distance_num];
 					TextBox_start.Text = graph_region_start.ToString();
 
 				}

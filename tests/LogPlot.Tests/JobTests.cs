@@ -61,8 +61,8 @@ namespace LogPlot.Tests
 			Assert.Equal(end, driver.Get("meas_condition.scan_axis1_end"));
 			Assert.Equal(division, driver.Get("meas_condition.division_number"));
 			Assert.Equal(detector, driver.Get("meas_condition.detector_mode"));
-			Assert.Equal(angle, driver.Get<double[]>("meas_dateset.date_axis1")[point]);
-			Assert.Equal(intensity, driver.Get<double[]>("meas_dateset.date_det_intensity")[point]);
+			Assert.Equal(angle, driver.Get<double[]>("meas_dataset.data_axis1")[point]);
+			Assert.Equal(intensity, driver.Get<double[]>("meas_dataset.data_det_intensity")[point]);
 			Assert.Equal(start.ToString(), driver.Get<TextBox>("TextBox_start").Text);
 			Assert.Equal(end.ToString(), driver.Get<TextBox>("TextBox_end").Text);
 		}
@@ -73,16 +73,16 @@ namespace LogPlot.Tests
 			using (FormDriver driver = Opened(FormDriver.SampleLog))
 			{
 				AssertScan(driver, 1, "tth", 10, 20, 10, "NaI", 5, 15, 9800);
-				Assert.Equal(10050L, driver.Get<long[]>("meas_dateset.date_moni_intensity")[5]);
+				Assert.Equal(10050L, driver.Get<long[]>("meas_dataset.data_moni_intensity")[5]);
 
 				// a2scan: tth, the second axis, is moved to the first
 				AssertScan(driver, 2, "tth", 10, 15, 5, "NaI", 3, 13, 7000);
 				Assert.Equal("th", driver.Get("meas_condition.scan_axis2"));
-				Assert.Equal(6.5, driver.Get<double[]>("meas_dateset.date_axis2")[3]);
+				Assert.Equal(6.5, driver.Get<double[]>("meas_dataset.data_axis2")[3]);
 
 				AssertScan(driver, 3, "th", 5, 6, 4, "NaI", 2, 5.5, 6000);
 				AssertScan(driver, 4, "th", 5, 6, 4, "NaI", 2, 5.5, 8000);
-				Assert.Equal(10000L, driver.Get<long[]>("meas_dateset.date_moni_intensity")[2]);
+				Assert.Equal(10000L, driver.Get<long[]>("meas_dataset.data_moni_intensity")[2]);
 				AssertScan(driver, 5, "ascan_dth1", -0.02, 0.02, 4, "NaI", 2, 0, 9000);
 
 				// refscan: the raw rows above the Scan line are kept
@@ -97,7 +97,7 @@ namespace LogPlot.Tests
 				// a scan cut short by a blank line ends at its last point
 				driver.Pick(9);
 				Assert.Equal("23", driver.Get<TextBox>("TextBox_end").Text);
-				Assert.Equal(1900, driver.Get<double[]>("meas_dateset.date_det_intensity")[3]);
+				Assert.Equal(1900, driver.Get<double[]>("meas_dataset.data_det_intensity")[3]);
 			}
 
 			// the last scan of a log still being written ends at its last line
@@ -107,7 +107,7 @@ namespace LogPlot.Tests
 			{
 				driver.Pick(1);
 				Assert.Equal("15", driver.Get<TextBox>("TextBox_end").Text);
-				Assert.Equal(9800, driver.Get<double[]>("meas_dateset.date_det_intensity")[5]);
+				Assert.Equal(9800, driver.Get<double[]>("meas_dataset.data_det_intensity")[5]);
 			}
 			// with no row yet, it keeps its planned end
 			File.WriteAllLines(log, File.ReadAllLines(FormDriver.SampleLog).Take(7));
@@ -142,7 +142,7 @@ namespace LogPlot.Tests
 				driver.Pick(1);
 				File.WriteAllText(log, File.ReadAllText(log).Replace("5 15.0 9800 10050 1", "5 15.0 6000 10050 1"));
 				driver.Click("Button3_Click");
-				Assert.Equal(6000, driver.Get<double[]>("meas_dateset.date_det_intensity")[5]);
+				Assert.Equal(6000, driver.Get<double[]>("meas_dataset.data_det_intensity")[5]);
 			}
 			File.Delete(log);
 		}
