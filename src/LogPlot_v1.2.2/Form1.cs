@@ -1316,67 +1316,67 @@ namespace LogPlot_v1._2._2
 					{
 						ReadMeascondition_ascan();
 						readdata_ascan();
-						Draw_Graph_Flame();
-						Draw_Graph_Flame2();
-						Graw_Graph_Point();
-						Graw_Graph_Point2();
+						Draw_Graph_Frame();
+						Draw_Graph_Frame2();
+						Draw_Graph_Point();
+						Draw_Graph_Point2();
 					}
 					else if (ucase1 == "a2scan")
 					{
 						ReadMeascondition_a2scan();
 						readdata_a2scan();
-						Draw_Graph_Flame();
-						Draw_Graph_Flame2();
-						Graw_Graph_Point();
-						Graw_Graph_Point2();
+						Draw_Graph_Frame();
+						Draw_Graph_Frame2();
+						Draw_Graph_Point();
+						Draw_Graph_Point2();
 					}
 					else if (ucase1 == "a3scan")
 					{
 						ReadMeascondition_a3scan();
 						readdata_a3scan();
-						Draw_Graph_Flame();
-						Draw_Graph_Flame2();
-						Graw_Graph_Point();
-						Graw_Graph_Point2();
+						Draw_Graph_Frame();
+						Draw_Graph_Frame2();
+						Draw_Graph_Point();
+						Draw_Graph_Point2();
 
 					}
 					else if (ucase1 == "a4scan")
 					{
 						ReadMeascondition_a4scan();
 						readdata_a4scan();
-						Draw_Graph_Flame();
-						Draw_Graph_Flame2();
-						Graw_Graph_Point();
-						Graw_Graph_Point2();
+						Draw_Graph_Frame();
+						Draw_Graph_Frame2();
+						Draw_Graph_Point();
+						Draw_Graph_Point2();
 					}
 					else if (ucase1 == "ascan_dth1")
 					{
 						ReadMeascondition_ascan_dth1();
 						readdata_ascan();
-						Draw_Graph_Flame();
-						Draw_Graph_Flame2();
-						Graw_Graph_Point();
-						Graw_Graph_Point2();
+						Draw_Graph_Frame();
+						Draw_Graph_Frame2();
+						Draw_Graph_Point();
+						Draw_Graph_Point2();
 					}
 					else if (ucase1 == "refscan")
 					{
 						ReadMeascondition_ascan();
-						Draw_Graph_Flame();
-						Draw_Graph_Flame2();
+						Draw_Graph_Frame();
+						Draw_Graph_Frame2();
 						readdata_ascan();
 						refscan_read_raw_data();
-						Graw_Graph_Point();
-						Graw_Graph_Point2();
+						Draw_Graph_Point();
+						Draw_Graph_Point2();
 
 					}
 					else if (ucase1 == "oscpd_scan")
 					{
 						ReadMeascondition_oscpd();
 						readdata_oscpd();
-						Draw_Graph_Flame();
-						Draw_Graph_Flame2();
-						Graw_Graph_Point();
-						Graw_Graph_Point2();
+						Draw_Graph_Frame();
+						Draw_Graph_Frame2();
+						Draw_Graph_Point();
+						Draw_Graph_Point2();
 
 					}
 
@@ -2697,7 +2697,7 @@ namespace LogPlot_v1._2._2
 		}
 
 
-		private void Draw_Graph_Flame()
+		private void Draw_Graph_Frame()
 		{
 			Draw_Graph_Axis();
 			Font ScanAxisFont;
@@ -2728,7 +2728,7 @@ namespace LogPlot_v1._2._2
 			Refresh();
 			LabelGraphics.Dispose();
 		}
-		private void Draw_Graph_Flame2()
+		private void Draw_Graph_Frame2()
 		{
 			Draw_Graph_Axis2();
 			Font ScanAxisFont;
@@ -2760,7 +2760,7 @@ namespace LogPlot_v1._2._2
 			LabelGraphics2.Dispose();
 		}
 
-		private void Graw_Graph_Point()
+		private void Draw_Graph_Point()
 		{
 			Graphics DrawPointGraphics;
 			int coef_x = 0, i = 0;
@@ -2846,7 +2846,7 @@ namespace LogPlot_v1._2._2
 		}
 
 
-		private void Graw_Graph_Point2()
+		private void Draw_Graph_Point2()
 		{
 			Graphics DrawPointGraphics2;
 			int i;
@@ -3739,10 +3739,10 @@ namespace LogPlot_v1._2._2
 
 		private void Button_graph_redraw_Click1()
 		{
-			Draw_Graph_Flame();
-			Draw_Graph_Flame2();
-			Graw_Graph_Point();
-			Graw_Graph_Point2();
+			Draw_Graph_Frame();
+			Draw_Graph_Frame2();
+			Draw_Graph_Point();
+			Draw_Graph_Point2();
 		}
 
 		private void PictureBox1_MouseDown(object sender, MouseEventArgs e)
