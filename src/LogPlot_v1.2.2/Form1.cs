@@ -30,12 +30,12 @@ namespace LogPlot_v1._2._2
 		private Point origin_point;
 		private Point hor_endpoint;
 		private Point ver_endpoint;
-		private Point closs_endpoint;
+		private Point cross_endpoint;
 
 		private Point origin_point2;
 		private Point hor_endpoint2;
 		private Point ver_endpoint2;
-		private Point closs_endpoint2;
+		private Point cross_endpoint2;
 
 		private bool Scan_number_error_flag1 = false;
 		private bool Graph_flag1 = false;
@@ -1017,11 +1017,11 @@ namespace LogPlot_v1._2._2
 			origin_point = new Point(50, PictureBox1.Height - 30);
 			hor_endpoint = new Point(PictureBox1.Width - 20, PictureBox1.Height - 30);
 			ver_endpoint = new Point(50, 20);
-			closs_endpoint = new Point(PictureBox1.Width - 20, 20);
+			cross_endpoint = new Point(PictureBox1.Width - 20, 20);
 			DrawAxisGraphics.DrawLine(BlackPen, origin_point, hor_endpoint);
 			DrawAxisGraphics.DrawLine(BlackPen, origin_point, ver_endpoint);
-			DrawAxisGraphics.DrawLine(BlackPen, ver_endpoint, closs_endpoint);
-			DrawAxisGraphics.DrawLine(BlackPen, hor_endpoint, closs_endpoint);
+			DrawAxisGraphics.DrawLine(BlackPen, ver_endpoint, cross_endpoint);
+			DrawAxisGraphics.DrawLine(BlackPen, hor_endpoint, cross_endpoint);
 			SolidBrush FillBrush = new SolidBrush(Color.FromArgb(200, 255, 255, 128));
 			DrawAxisGraphics.FillRectangle(FillBrush, origin_point.X + 1,
 			                               ver_endpoint.Y + 1, hor_endpoint.X - origin_point.X - 1, origin_point.Y - ver_endpoint.Y - 1);
@@ -1041,11 +1041,11 @@ namespace LogPlot_v1._2._2
 			origin_point2 = new Point(50, PictureBox2.Height - 30);
 			hor_endpoint2 = new Point(PictureBox2.Width - 20, PictureBox2.Height - 30);
 			ver_endpoint2 = new Point(50, 20);
-			closs_endpoint2 = new Point(PictureBox2.Width - 20, 20);
+			cross_endpoint2 = new Point(PictureBox2.Width - 20, 20);
 			DrawAxisGraphics.DrawLine(BlackPen, origin_point2, hor_endpoint2);
 			DrawAxisGraphics.DrawLine(BlackPen, origin_point2, ver_endpoint2);
-			DrawAxisGraphics.DrawLine(BlackPen, ver_endpoint2, closs_endpoint2);
-			DrawAxisGraphics.DrawLine(BlackPen, hor_endpoint2, closs_endpoint2);
+			DrawAxisGraphics.DrawLine(BlackPen, ver_endpoint2, cross_endpoint2);
+			DrawAxisGraphics.DrawLine(BlackPen, hor_endpoint2, cross_endpoint2);
 			SolidBrush FillBrush = new SolidBrush(Color.FromArgb(200, 255, 255, 128));
 			DrawAxisGraphics.FillRectangle(FillBrush, origin_point2.X + 1,
 			                               ver_endpoint2.Y + 1, hor_endpoint2.X - origin_point2.X - 1, origin_point2.Y - ver_endpoint2.Y - 1);
