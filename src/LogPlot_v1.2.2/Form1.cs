@@ -1787,8 +1787,8 @@ namespace LogPlot_v1._2._2
 		{
 			//Scan condition等の読み出し(A3scan等の3次元ｽｷｬﾝの場合)
 			int i;
-			string tmpscan_axis1 = default(string);
-			double tmpscan_axis1_start = default(double), tmpscan_axis1_end = default(double);
+			string scan_axis3 = default(string);
+			double scan_axis3_start = default(double), scan_axis3_end = default(double);
 			string[] tmpstring;
 			tmpstring = Strings.Split(meas_condition.scan_command, " ", -1, CompareMethod.Binary);
 			int j;
@@ -1821,13 +1821,13 @@ namespace LogPlot_v1._2._2
 							meas_condition.scan_axis2_end = Conversions.ToDouble(tmpstring[i]);
 							break;
 						case 7:
-							tmpscan_axis1 = tmpstring[i];
+							scan_axis3 = tmpstring[i];
 							break;
 						case 8:
-							tmpscan_axis1_start = Conversions.ToDouble(tmpstring[i]);
+							scan_axis3_start = Conversions.ToDouble(tmpstring[i]);
 							break;
 						case 9:
-							tmpscan_axis1_end = Conversions.ToDouble(tmpstring[i]);
+							scan_axis3_end = Conversions.ToDouble(tmpstring[i]);
 							break;
 						case 10:
 							meas_condition.division_number = Conversions.ToInteger(tmpstring[i]);
@@ -1878,9 +1878,9 @@ namespace LogPlot_v1._2._2
 			TextBox1.Text = TextBox1.Text + "Scan軸開始角度2 ： " + meas_condition.scan_axis2_start + "\r\n";
 			TextBox1.Text = TextBox1.Text + "Scan軸終了角度2 ： " + meas_condition.scan_axis2_end + "\r\n";
 
-			TextBox1.Text = TextBox1.Text + "　　　　    Scan軸3 ： " + tmpscan_axis1 + "\r\n";
-			TextBox1.Text = TextBox1.Text + "Scan軸開始角度3 ： " + tmpscan_axis1_start + "\r\n";
-			TextBox1.Text = TextBox1.Text + "Scan軸終了角度3 ： " + tmpscan_axis1_end + "\r\n";
+			TextBox1.Text = TextBox1.Text + "　　　　    Scan軸3 ： " + scan_axis3 + "\r\n";
+			TextBox1.Text = TextBox1.Text + "Scan軸開始角度3 ： " + scan_axis3_start + "\r\n";
+			TextBox1.Text = TextBox1.Text + "Scan軸終了角度3 ： " + scan_axis3_end + "\r\n";
 
 			TextBox1.Text = TextBox1.Text + "　　　　　　  分割数 ： " + meas_condition.division_number + "\r\n";
 			TextBox1.Text = TextBox1.Text + "　　　　 　積算時間 ： " + meas_condition.integration_time + "\r\n";
@@ -1946,10 +1946,10 @@ namespace LogPlot_v1._2._2
 							scan_axis3 = tmpstring[i];
 							break;
 						case 8:
-							scan_axis3_end = Conversions.ToDouble(tmpstring[i]);
+							scan_axis3_start = Conversions.ToDouble(tmpstring[i]);
 							break;
 						case 9:
-							scan_axis3_start = Conversions.ToDouble(tmpstring[i]);
+							scan_axis3_end = Conversions.ToDouble(tmpstring[i]);
 							break;
 						case 10:
 							scan_axis4 = tmpstring[i];
