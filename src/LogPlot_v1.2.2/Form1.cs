@@ -1153,17 +1153,17 @@ namespace LogPlot_v1._2._2
 
 		private void Button4_Click(System.Object sender, System.EventArgs e)
 		{
-			string FileType = "";
+			string SaveFileName = "";
 			SaveFileDialog1.FileName = "Scan" + (meas_condition.scan_number);
 			SaveFileDialog1.Filter = "itxファイル(*.itx)|*.itx";
 			if (SaveFileDialog1.ShowDialog() == DialogResult.OK)
-				FileType = SaveFileDialog1.FileName;
-			if ((FileType != ""))
+				SaveFileName = SaveFileDialog1.FileName;
+			if ((SaveFileName != ""))
 			{
 				int i;
 				try
 				{
-					FileSystem.FileOpen(1, FileType, OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
+					FileSystem.FileOpen(1, SaveFileName, OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
 					FileSystem.Print(1, "IGOR" + "\r\n");
 					FileSystem.Print(1, new object[] {"WAVES/O angle_Scan" + meas_condition.scan_number + ", det_Scan" + meas_condition.scan_number + " , Monitor_Scan" + meas_condition.scan_number + " , sec_Scan" + meas_condition.scan_number + "\r\n"});
 					FileSystem.Print(1, "BEGIN" + "\r\n");
@@ -1197,9 +1197,9 @@ namespace LogPlot_v1._2._2
 					FileSystem.FileClose(new int[]{1});
 				}
 			}
-			if (CheckBox1.Checked == true && FileType != "")
+			if (CheckBox1.Checked == true && SaveFileName != "")
 			{
-				System.Diagnostics.Process.Start(FileType);
+				System.Diagnostics.Process.Start(SaveFileName);
 			}
 
 		}
@@ -3688,17 +3688,17 @@ namespace LogPlot_v1._2._2
 
 		private void Button5_Click(object sender, EventArgs e)
 		{
-			string FileType = "";
+			string SaveFileName = "";
 			SaveFileDialog1.FileName = "Scan" + (meas_condition.scan_number);
 			SaveFileDialog1.Filter = "datファイル(*.dat)|*.dat";
 			if (SaveFileDialog1.ShowDialog() == DialogResult.OK)
-				FileType = SaveFileDialog1.FileName;
-			if ((FileType != ""))
+				SaveFileName = SaveFileDialog1.FileName;
+			if ((SaveFileName != ""))
 			{
 				int i;
 				try
 				{
-					FileSystem.FileOpen(1, FileType, OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
+					FileSystem.FileOpen(1, SaveFileName, OpenMode.Output, OpenAccess.Default, OpenShare.Default, -1);
 					for (i = 0; i <= meas_condition.division_number; i++)
 					{
 						FileSystem.Print(1, Strings.Format(meas_dataset.data_axis1[i], "0.0000") + " " + Strings.Format(meas_dataset.data_det_intensity[i], "0.00") + " " + Conversions.ToString(meas_dataset.data_moni_intensity[i]) + " " + meas_condition.integration_time + "\r\n");
