@@ -3203,7 +3203,7 @@ namespace LogPlot_v1._2._2
 		private void draw_X_scale()
 		{
 			double i;
-			double total_time;
+			double total_range;
 			Font ScanAxisFont;
 			int FontSize;
 			double TempCoefficientOfGraphRegionDivision;
@@ -3214,77 +3214,77 @@ namespace LogPlot_v1._2._2
 			Pen PointPen = new Pen(Color.Black, 1);
 			FontSize = 8;
 			ScanAxisFont = new Font("Times New Roman", FontSize, FontStyle.Bold | FontStyle.Italic);
-			total_time = Math.Abs(graph_region_end - graph_region_start);
+			total_range = Math.Abs(graph_region_end - graph_region_start);
 			double bunkaiseki = 0;
-			if (total_time <= 0.001)
+			if (total_range <= 0.001)
 			{
 				bunkaiseki = 0.0001;
 			}
-			else if ((total_time <= 0.005))
+			else if ((total_range <= 0.005))
 			{
 				bunkaiseki = 0.0005;
 			}
-			else if ((total_time <= 0.01))
+			else if ((total_range <= 0.01))
 			{
 				bunkaiseki = 0.001;
 			}
-			else if ((total_time <= 0.05))
+			else if ((total_range <= 0.05))
 			{
 				bunkaiseki = 0.005;
 			}
-			else if ((total_time <= 0.1))
+			else if ((total_range <= 0.1))
 			{
 				bunkaiseki = 0.01;
 			}
-			else if ((total_time <= 0.5))
+			else if ((total_range <= 0.5))
 			{
 				bunkaiseki = 0.05;
 			}
-			else if ((total_time <= 1))
+			else if ((total_range <= 1))
 			{
 				bunkaiseki = 0.1;
 			}
-			else if ((total_time <= 2.5))
+			else if ((total_range <= 2.5))
 			{
 				bunkaiseki = 0.25;
 			}
-			else if ((total_time <= 5))
+			else if ((total_range <= 5))
 			{
 				bunkaiseki = 0.5;
 			}
-			else if ((total_time <= 10))
+			else if ((total_range <= 10))
 			{
 				bunkaiseki = 1;
 			}
-			else if ((total_time <= 50))
+			else if ((total_range <= 50))
 			{
 				bunkaiseki = 5;
 			}
-			else if ((total_time <= 100))
+			else if ((total_range <= 100))
 			{
 				bunkaiseki = 10;
 			}
-			else if ((total_time <= 200))
+			else if ((total_range <= 200))
 			{
 				bunkaiseki = 20;
 			}
-			else if ((total_time <= 500))
+			else if ((total_range <= 500))
 			{
 				bunkaiseki = 50;
 			}
-			else if ((total_time <= 1000))
+			else if ((total_range <= 1000))
 			{
 				bunkaiseki = 100;
 			}
-			else if ((total_time <= 2000))
+			else if ((total_range <= 2000))
 			{
 				bunkaiseki = 200;
 			}
-			else if ((total_time <= 5000))
+			else if ((total_range <= 5000))
 			{
 				bunkaiseki = 500;
 			}
-			else if ((total_time <= 10000))
+			else if ((total_range <= 10000))
 			{
 				bunkaiseki = 1000;
 			}
@@ -3345,7 +3345,7 @@ namespace LogPlot_v1._2._2
 		private void draw_X_scale2()
 		{
 			double i;
-			double total_time;
+			double total_range;
 			Font ScanAxisFont;
 			int FontSize;
 			double TempCoefficientOfGraphRegionDivision;
@@ -3356,77 +3356,77 @@ namespace LogPlot_v1._2._2
 			Pen PointPen = new Pen(Color.Black, 1);
 			FontSize = 8;
 			ScanAxisFont = new Font("Times New Roman", FontSize, FontStyle.Bold | FontStyle.Italic);
-			total_time = Math.Abs(graph_region_end - graph_region_start);
+			total_range = Math.Abs(graph_region_end - graph_region_start);
 			double bunkaiseki = 0;
-			if (total_time <= 0.001)
+			if (total_range <= 0.001)
 			{
 				bunkaiseki = 0.0001;
 			}
-			else if ((total_time <= 0.005))
+			else if ((total_range <= 0.005))
 			{
 				bunkaiseki = 0.0005;
 			}
-			else if ((total_time <= 0.01))
+			else if ((total_range <= 0.01))
 			{
 				bunkaiseki = 0.001;
 			}
-			else if ((total_time <= 0.05))
+			else if ((total_range <= 0.05))
 			{
 				bunkaiseki = 0.005;
 			}
-			else if ((total_time <= 0.1))
+			else if ((total_range <= 0.1))
 			{
 				bunkaiseki = 0.01;
 			}
-			else if ((total_time <= 0.5))
+			else if ((total_range <= 0.5))
 			{
 				bunkaiseki = 0.05;
 			}
-			else if ((total_time <= 1))
+			else if ((total_range <= 1))
 			{
 				bunkaiseki = 0.1;
 			}
-			else if ((total_time <= 2.5))
+			else if ((total_range <= 2.5))
 			{
 				bunkaiseki = 0.25;
 			}
-			else if ((total_time <= 5))
+			else if ((total_range <= 5))
 			{
 				bunkaiseki = 0.5;
 			}
-			else if ((total_time <= 10))
+			else if ((total_range <= 10))
 			{
 				bunkaiseki = 1;
 			}
-			else if ((total_time <= 50))
+			else if ((total_range <= 50))
 			{
 				bunkaiseki = 5;
 			}
-			else if ((total_time <= 100))
+			else if ((total_range <= 100))
 			{
 				bunkaiseki = 10;
 			}
-			else if ((total_time <= 200))
+			else if ((total_range <= 200))
 			{
 				bunkaiseki = 20;
 			}
-			else if ((total_time <= 500))
+			else if ((total_range <= 500))
 			{
 				bunkaiseki = 50;
 			}
-			else if ((total_time <= 1000))
+			else if ((total_range <= 1000))
 			{
 				bunkaiseki = 100;
 			}
-			else if ((total_time <= 2000))
+			else if ((total_range <= 2000))
 			{
 				bunkaiseki = 200;
 			}
-			else if ((total_time <= 5000))
+			else if ((total_range <= 5000))
 			{
 				bunkaiseki = 500;
 			}
-			else if ((total_time <= 10000))
+			else if ((total_range <= 10000))
 			{
 				bunkaiseki = 1000;
 			}
