@@ -2805,7 +2805,7 @@ namespace LogPlot_v1._2._2
 			graph_point_position_Y = new double[(int) Math.Round(graph_region_division_number + 1) + 1];
 			//-----------
 			DrawPointGraphics = Graphics.FromImage(gPB1_DrawingSurface);
-			Pen BluePen = new Pen(Color.Aqua, 1);
+			Pen LinePen = new Pen(Color.Aqua, 1);
 			Point PointCircle = new Point();
 			Point pOld = new Point();
 			int DiameterPoint = 6;
@@ -2829,7 +2829,7 @@ namespace LogPlot_v1._2._2
 				{
 					PointCircle.X = (int) Math.Round(PointCircle.X + DiameterPoint / 2.0);
 					PointCircle.Y = (int) Math.Round(PointCircle.Y + DiameterPoint / 2.0);
-					DrawPointGraphics.DrawLine(BluePen, pOld, PointCircle);
+					DrawPointGraphics.DrawLine(LinePen, pOld, PointCircle);
 					pOld = PointCircle;
 				}
 				else
@@ -2856,7 +2856,7 @@ namespace LogPlot_v1._2._2
 			graph_point_position_Y2 = new double[(int) Math.Round(graph_region_division_number + 1) + 1];
 			//-----------
 			DrawPointGraphics2 = Graphics.FromImage(gPB2_DrawingSurface);
-			Pen BluePen = new Pen(Color.RosyBrown, 1);
+			Pen LinePen = new Pen(Color.RosyBrown, 1);
 			Point PointCircle = new Point();
 			Point pOld = new Point();
 			int DiameterPoint = 6;
@@ -2932,7 +2932,7 @@ namespace LogPlot_v1._2._2
 				{
 					PointCircle.X = (int) Math.Round(PointCircle.X + DiameterPoint / 2.0);
 					PointCircle.Y = (int) Math.Round(PointCircle.Y + DiameterPoint / 2.0);
-					DrawPointGraphics2.DrawLine(BluePen, pOld, PointCircle);
+					DrawPointGraphics2.DrawLine(LinePen, pOld, PointCircle);
 					pOld = PointCircle;
 				}
 				else
