@@ -1472,7 +1472,7 @@ namespace LogPlot_v1._2._2
 				string InputLine = FileSystem.LineInput(1);
 			}
 			string[] tmpstring;
-			string tempLineStr_1 = "", tempLineStr_2 = "", tempLineStr_3 = "", tmpLineStr_4 = "", tmpLineStr_5 = "", tmpLineStr_6 = "", tmpLineStr_7 = "", tmpLineStr_8 = "";
+			string command_word4 = "", command_word3 = "", command_word2 = "", command_word5 = "", command_word1 = "", command_word6 = "", scan_mode_word = "", scan_number_word = "";
 			string[] tmpstring1;
 			int len, Counter, a;
 			int c;
@@ -1503,7 +1503,7 @@ namespace LogPlot_v1._2._2
 						{
 							if (c == 1)
 							{
-								tmpLineStr_8 = tmpstring[a];
+								scan_number_word = tmpstring[a];
 							}
 							c = c + 1;
 						}
@@ -1517,43 +1517,43 @@ namespace LogPlot_v1._2._2
 							switch (c)
 							{
 								case 0:
-									tmpLineStr_7 = tmpstring1[a];
+									scan_mode_word = tmpstring1[a];
 									break;
 								case 1:
-									tmpLineStr_5 = tmpstring1[a];
+									command_word1 = tmpstring1[a];
 									break;
 								case 2:
-									tempLineStr_3 = tmpstring1[a];
+									command_word2 = tmpstring1[a];
 									break;
 								case 3:
-									tempLineStr_2 = tmpstring1[a];
+									command_word3 = tmpstring1[a];
 									break;
 								case 4:
-									tempLineStr_1 = tmpstring1[a];
+									command_word4 = tmpstring1[a];
 									break;
 								case 5:
-									tmpLineStr_4 = tmpstring1[a];
+									command_word5 = tmpstring1[a];
 									break;
 								case 6:
-									tmpLineStr_6 = tmpstring1[a];
+									command_word6 = tmpstring1[a];
 									break;
 							}
 							c = c + 1;
 						}
 					}
-					if (String.CompareOrdinal(tmpLineStr_7, "a2scan") == 0)
+					if (String.CompareOrdinal(scan_mode_word, "a2scan") == 0)
 					{
-						ComboBox1.Items.Add("Scan  " + tmpLineStr_8 + " :  " + tmpLineStr_7 + "  " + tmpLineStr_5 + "  " + tempLineStr_3 + "  " + tempLineStr_2 + "  " + tempLineStr_1 + "  " + tmpLineStr_4 + "  " + tmpLineStr_6);
+						ComboBox1.Items.Add("Scan  " + scan_number_word + " :  " + scan_mode_word + "  " + command_word1 + "  " + command_word2 + "  " + command_word3 + "  " + command_word4 + "  " + command_word5 + "  " + command_word6);
 					}
-					else if ((String.CompareOrdinal(tmpLineStr_7, "ascan_dth1") == 0))
+					else if ((String.CompareOrdinal(scan_mode_word, "ascan_dth1") == 0))
 					{
-						ComboBox1.Items.Add("Scan  " + tmpLineStr_8 + " :  " + tmpLineStr_7 + "  " + tmpLineStr_5 + "  " + tempLineStr_3 + "  " + tempLineStr_2 + "  " + tempLineStr_1);
+						ComboBox1.Items.Add("Scan  " + scan_number_word + " :  " + scan_mode_word + "  " + command_word1 + "  " + command_word2 + "  " + command_word3 + "  " + command_word4);
 						//cf)ascanでは積算時間の前が空欄([]にはいっていない)
 					}
 					else
-					{ ComboBox1.Items.Add("Scan  " + tmpLineStr_8 + " :  " + tmpLineStr_7 + "  " + tmpLineStr_5 + "  " + tempLineStr_3 + "  " + tempLineStr_2 + "  " + tempLineStr_1 + "  " + tmpLineStr_4); }
+					{ ComboBox1.Items.Add("Scan  " + scan_number_word + " :  " + scan_mode_word + "  " + command_word1 + "  " + command_word2 + "  " + command_word3 + "  " + command_word4 + "  " + command_word5); }
 					Scan_list[TTL_number_scan, 0] = Counter;
-					Scan_list[TTL_number_scan, 1] = Conversions.ToInteger(tmpLineStr_8);
+					Scan_list[TTL_number_scan, 1] = Conversions.ToInteger(scan_number_word);
 					TTL_number_scan = TTL_number_scan + 1;
 				}
 			}
