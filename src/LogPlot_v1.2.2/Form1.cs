@@ -996,15 +996,11 @@ namespace LogPlot_v1._2._2
 		}
 		private void PictureBox1_Paint(Object sender, PaintEventArgs e)
 		{
-			Graphics PBPaintGraphics;
-			PBPaintGraphics = e.Graphics;
-			PBPaintGraphics.DrawImage(gPB1_DrawingSurface, 0, 0, gPB1_DrawingSurface.Width, gPB1_DrawingSurface.Height);
+			e.Graphics.DrawImage(gPB1_DrawingSurface, 0, 0, gPB1_DrawingSurface.Width, gPB1_DrawingSurface.Height);
 		}
 		private void PictureBox2_Paint(Object sender, PaintEventArgs e)
 		{
-			Graphics PBPaintGraphics;
-			PBPaintGraphics = e.Graphics;
-			PBPaintGraphics.DrawImage(gPB2_DrawingSurface, 0, 0, gPB2_DrawingSurface.Width, gPB2_DrawingSurface.Height);
+			e.Graphics.DrawImage(gPB2_DrawingSurface, 0, 0, gPB2_DrawingSurface.Width, gPB2_DrawingSurface.Height);
 		}
 
 		private void Draw_Graph_Axis()
@@ -1311,8 +1307,7 @@ namespace LogPlot_v1._2._2
 							Interaction.MsgBox("対応してません", 0, null);
 							return;
 					}//EOC
-					string ucase1 = temp_scan_mode;
-					if (ucase1 == "ascan")
+					if (temp_scan_mode == "ascan")
 					{
 						ReadMeascondition_ascan();
 						readdata_ascan();
@@ -1321,7 +1316,7 @@ namespace LogPlot_v1._2._2
 						Draw_Graph_Point();
 						Draw_Graph_Point2();
 					}
-					else if (ucase1 == "a2scan")
+					else if (temp_scan_mode == "a2scan")
 					{
 						ReadMeascondition_a2scan();
 						readdata_a2scan();
@@ -1330,7 +1325,7 @@ namespace LogPlot_v1._2._2
 						Draw_Graph_Point();
 						Draw_Graph_Point2();
 					}
-					else if (ucase1 == "a3scan")
+					else if (temp_scan_mode == "a3scan")
 					{
 						ReadMeascondition_a3scan();
 						readdata_a3scan();
@@ -1340,7 +1335,7 @@ namespace LogPlot_v1._2._2
 						Draw_Graph_Point2();
 
 					}
-					else if (ucase1 == "a4scan")
+					else if (temp_scan_mode == "a4scan")
 					{
 						ReadMeascondition_a4scan();
 						readdata_a4scan();
@@ -1349,7 +1344,7 @@ namespace LogPlot_v1._2._2
 						Draw_Graph_Point();
 						Draw_Graph_Point2();
 					}
-					else if (ucase1 == "ascan_dth1")
+					else if (temp_scan_mode == "ascan_dth1")
 					{
 						ReadMeascondition_ascan_dth1();
 						readdata_ascan();
@@ -1358,7 +1353,7 @@ namespace LogPlot_v1._2._2
 						Draw_Graph_Point();
 						Draw_Graph_Point2();
 					}
-					else if (ucase1 == "refscan")
+					else if (temp_scan_mode == "refscan")
 					{
 						ReadMeascondition_ascan();
 						Draw_Graph_Frame();
@@ -1369,7 +1364,7 @@ namespace LogPlot_v1._2._2
 						Draw_Graph_Point2();
 
 					}
-					else if (ucase1 == "oscpd_scan")
+					else if (temp_scan_mode == "oscpd_scan")
 					{
 						ReadMeascondition_oscpd();
 						readdata_oscpd();
@@ -1469,7 +1464,7 @@ namespace LogPlot_v1._2._2
 			FileSystem.FileOpen(1, temp_logFile, OpenMode.Input, OpenAccess.Default, OpenShare.Default, -1);
 			for (lineCounter = 0; !FileSystem.EOF(1); lineCounter++)
 			{
-				string InputLine = FileSystem.LineInput(1);
+				FileSystem.LineInput(1);
 			}
 			string[] tmpstring;
 			string command_word4 = "", command_word3 = "", command_word2 = "", command_word5 = "", command_word1 = "", command_word6 = "", scan_mode_word = "", scan_number_word = "";
@@ -3457,8 +3452,7 @@ namespace LogPlot_v1._2._2
 
 		private void PictureBox1_MouseMove(object sender, MouseEventArgs e)
 		{
-			bool exchangeBoolObjectFlag = true;
-			if (Graph_flag1 == exchangeBoolObjectFlag)
+			if (Graph_flag1 == true)
 			{
 				Refresh();
 				PictureBox1.Update();
@@ -3523,8 +3517,7 @@ namespace LogPlot_v1._2._2
 		}
 		private void PictureBox2_MouseMove(object sender, MouseEventArgs e)
 		{
-			bool exchangeBoolObjectFlag = true;
-			if (Graph_flag2 != exchangeBoolObjectFlag)
+			if (Graph_flag2 != true)
 				return;
 			Refresh();
 			PictureBox2.Update();
@@ -3540,7 +3533,7 @@ namespace LogPlot_v1._2._2
 			ScanAxisFont = new Font("Times New Roman", num_temp, FontStyle.Bold);
 			if (mouse_down_flag == false)
 			{
-				if (Graph_flag2 == exchangeBoolObjectFlag & (e.X > 50 & e.X < hor_endpoint2.X & e.Y > 20 & e.Y < origin_point2.Y))
+				if (Graph_flag2 == true & (e.X > 50 & e.X < hor_endpoint2.X & e.Y > 20 & e.Y < origin_point2.Y))
 				{
 					Cursor.Current = Cursors.Cross;
 					for (int i = 0; i <= (int) Math.Round(graph_region_division_number); i++)
@@ -3747,16 +3740,13 @@ namespace LogPlot_v1._2._2
 
 		private void PictureBox1_MouseDown(object sender, MouseEventArgs e)
 		{
-			bool exchangeBoolObjectFlag = true;
-			if (Graph_flag1 == exchangeBoolObjectFlag & Graph_flag3 == exchangeBoolObjectFlag)
+			if (Graph_flag1 == true & Graph_flag3 == true)
 			{
 				if (e.Button == MouseButtons.Left)
 				{
 					double distance;
 					double distance_min = 100;
 					int distance_num = 0;
-					int num_temp;
-					num_temp = 12;
 					Refresh();
 					mouse_down_flag = true;
 					mouse_down_position.X = e.X;
@@ -3790,16 +3780,13 @@ namespace LogPlot_v1._2._2
 		}
 		private void PictureBox2_MouseDown(object sender, MouseEventArgs e)
 		{
-			bool exchangeBoolObjectFlag = true;
-			if (Graph_flag1 == exchangeBoolObjectFlag & Graph_flag3 == exchangeBoolObjectFlag)
+			if (Graph_flag1 == true & Graph_flag3 == true)
 			{
 				if (e.Button == MouseButtons.Left)
 				{
 					double distance;
 					double distance_min = 100;
 					int distance_num = 0;
-					int num_temp;
-					num_temp = 12;
 					Refresh();
 					mouse_down_flag = true;
 					mouse_down_position.X = e.X;
@@ -3835,8 +3822,7 @@ namespace LogPlot_v1._2._2
 		}
 		private void PictureBox1_MouseUp(object sender, MouseEventArgs e)
 		{
-			bool exchangeBoolObjectFlag = true;
-			if (Graph_flag1 == exchangeBoolObjectFlag)
+			if (Graph_flag1 == true)
 			{
 				mouse_down_flag = false;
 				if (e.Button == MouseButtons.Left)
@@ -3846,8 +3832,7 @@ namespace LogPlot_v1._2._2
 		}
 		private void PictureBox2_MouseUp(object sender, MouseEventArgs e)
 		{
-			bool exchangeBoolObjectFlag = true;
-			if (Graph_flag2 == exchangeBoolObjectFlag)
+			if (Graph_flag2 == true)
 			{
 				mouse_down_flag = false;
 				if (e.Button == MouseButtons.Left)
