@@ -3071,7 +3071,7 @@ namespace LogPlot_v1._2._2
 			{
 				LabelPoint.X = origin_point.X - 5;
 				LabelPoint.Y = (int) Math.Round(origin_point.Y - rder * coef * coef_ver_axis);
-				if (LabelPoint.Y > 20)
+				if (LabelPoint.Y > ver_endpoint.Y)
 				{
 					LabelGraphics.DrawString((rder * coef).ToString(), ScanAxisFont, Brushes.Black, LabelPoint.X - 45, LabelPoint.Y - 10);
 					LabelGraphics.DrawLine(PointPen, LabelPoint.X + 5, LabelPoint.Y, hor_endpoint.X, LabelPoint.Y);
@@ -3184,7 +3184,7 @@ namespace LogPlot_v1._2._2
 			{
 				LabelPoint.X = origin_point2.X - 5;
 				LabelPoint.Y = (int) Math.Round(origin_point2.Y - rder * coef * coef_ver_axis2);
-				if (LabelPoint.Y > 20)
+				if (LabelPoint.Y > ver_endpoint2.Y)
 				{
 					LabelGraphics.DrawString("1E" + (rder * coef).ToString(), ScanAxisFont, Brushes.Black, LabelPoint.X - 30, LabelPoint.Y - 10);
 					LabelGraphics.DrawLine(PointPen, LabelPoint.X + 5, LabelPoint.Y, hor_endpoint2.X, LabelPoint.Y);
@@ -3468,7 +3468,7 @@ namespace LogPlot_v1._2._2
 				ScanAxisFont = new Font("Times New Roman", num_temp, FontStyle.Bold);
 				if (mouse_down_flag == false)
 				{
-					if (Graph_flag1 == true & (e.X > 50 & e.X < hor_endpoint.X & e.Y > 20 & e.Y < origin_point.Y))
+					if (Graph_flag1 == true & (e.X > origin_point.X & e.X < hor_endpoint.X & e.Y > ver_endpoint.Y & e.Y < origin_point.Y))
 					{
 						Cursor.Current = Cursors.Cross;
 						for (int i = 0; i <= (int) Math.Round(graph_region_division_number); i++)
@@ -3533,7 +3533,7 @@ namespace LogPlot_v1._2._2
 			ScanAxisFont = new Font("Times New Roman", num_temp, FontStyle.Bold);
 			if (mouse_down_flag == false)
 			{
-				if (Graph_flag2 == true & (e.X > 50 & e.X < hor_endpoint2.X & e.Y > 20 & e.Y < origin_point2.Y))
+				if (Graph_flag2 == true & (e.X > origin_point2.X & e.X < hor_endpoint2.X & e.Y > ver_endpoint2.Y & e.Y < origin_point2.Y))
 				{
 					Cursor.Current = Cursors.Cross;
 					for (int i = 0; i <= (int) Math.Round(graph_region_division_number); i++)
@@ -3629,7 +3629,7 @@ namespace LogPlot_v1._2._2
 					                            / meas_dataset.data_axis1[this.meas_condition.division_number]}, null, null);
 					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 4, meas_dataset.data_det_intensity[(i - 1)]}, null, null);
 					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 5, meas_dataset.data_det_intensity[(i - 1)]
-					                               * System.Math.Sin((3.141592653589793*meas_dataset.data_axis1[i - 1])/180.0)}, null, null);
+					                               * System.Math.Sin((System.Math.PI*meas_dataset.data_axis1[i - 1])/180.0)}, null, null);
 					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 6, meas_dataset.data_moni_intensity[(i - 1)]}, null, null);
 					NewLateBinding.LateSet(xlsSheet, null, "Cells", new object[] {i + 1, 7, this.meas_condition.integration_time}, null, null);
 				}
