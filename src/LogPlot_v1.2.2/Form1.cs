@@ -2656,7 +2656,7 @@ namespace LogPlot_v1._2._2
 		private void refscan_read_raw_data()
 		{
 			int i, j;
-			string tmptemp_axis1 = default(string);
+			string first_word = default(string);
 			int startpoint = 0;
 			//Scanﾏﾝﾄﾞ行から上方向に向かって、先頭の値が”0”になる行を探し、それを開始点とする。
 			i = 0;
@@ -2670,12 +2670,12 @@ namespace LogPlot_v1._2._2
 					{
 						if ((j == 0))
 						{
-							tmptemp_axis1 = tmpstring[k];
+							first_word = tmpstring[k];
 						}
 						j = j + 1;
 					}
 				}
-				if ((String.CompareOrdinal(tmptemp_axis1, "0") == 0))
+				if ((String.CompareOrdinal(first_word, "0") == 0))
 				{
 					startpoint = meas_condition.scan_line + i - 1;
 					refscan_raw_data_number = meas_condition.scan_line - startpoint;
