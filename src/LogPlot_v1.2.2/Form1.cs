@@ -2952,128 +2952,128 @@ namespace LogPlot_v1._2._2
 			Pen PointPen = new Pen(Color.Black, 1);
 			FontSize = 8;
 			ScanAxisFont = new Font("Times New Roman", FontSize, FontStyle.Bold | FontStyle.Italic);
-			double rder = 0;
+			double scale_step = 0;
 			if (draw_scale_max_inteisity < 10)
 			{
-				rder = 1;
+				scale_step = 1;
 			}
 			else if ((draw_scale_max_inteisity < 25))
 			{
-				rder = 2;
+				scale_step = 2;
 			}
 			else if ((draw_scale_max_inteisity < 50))
 			{
-				rder = 5;
+				scale_step = 5;
 			}
 			else if ((draw_scale_max_inteisity < 100))
 			{
-				rder = 10;
+				scale_step = 10;
 			}
 			else if ((draw_scale_max_inteisity < 250))
 			{
-				rder = 25;
+				scale_step = 25;
 			}
 			else if ((draw_scale_max_inteisity < 500))
 			{
-				rder = 50;
+				scale_step = 50;
 			}
 			else if ((draw_scale_max_inteisity < 1000))
 			{
-				rder = 100;
+				scale_step = 100;
 			}
 			else if ((draw_scale_max_inteisity < 2500))
 			{
-				rder = 250;
+				scale_step = 250;
 			}
 			else if ((draw_scale_max_inteisity < 5000))
 			{
-				rder = 500;
+				scale_step = 500;
 			}
 			else if ((draw_scale_max_inteisity < 10000))
 			{
-				rder = 1000;
+				scale_step = 1000;
 			}
 			else if ((draw_scale_max_inteisity < 25000))
 			{
-				rder = 2500;
+				scale_step = 2500;
 			}
 			else if ((draw_scale_max_inteisity < 50000))
 			{
-				rder = 5000;
+				scale_step = 5000;
 			}
 			else if ((draw_scale_max_inteisity < 100000))
 			{
-				rder = 10000;
+				scale_step = 10000;
 			}
 			else if ((draw_scale_max_inteisity < 250000))
 			{
-				rder = 25000;
+				scale_step = 25000;
 			}
 			else if ((draw_scale_max_inteisity < 500000))
 			{
-				rder = 50000;
+				scale_step = 50000;
 			}
 			else if ((draw_scale_max_inteisity < 1000000))
 			{
-				rder = 100000;
+				scale_step = 100000;
 			}
 			else if ((draw_scale_max_inteisity < 2500000))
 			{
-				rder = 250000;
+				scale_step = 250000;
 			}
 			else if ((draw_scale_max_inteisity < 5000000))
 			{
-				rder = 500000;
+				scale_step = 500000;
 			}
 			else if ((draw_scale_max_inteisity < 10000000))
 			{
-				rder = 1000000;
+				scale_step = 1000000;
 			}
 			else if ((draw_scale_max_inteisity < 25000000))
 			{
-				rder = 2500000.0;
+				scale_step = 2500000.0;
 			}
 			else if ((draw_scale_max_inteisity < 50000000))
 			{
-				rder = 5000000;
+				scale_step = 5000000;
 			}
 			else if ((draw_scale_max_inteisity < 100000000))
 			{
-				rder = 10000000;
+				scale_step = 10000000;
 			}
 			else if ((draw_scale_max_inteisity < 250000000))
 			{
-				rder = 25000000;
+				scale_step = 25000000;
 			}
 			else if ((draw_scale_max_inteisity < 500000000))
 			{
-				rder = 50000000;
+				scale_step = 50000000;
 			}
 			else if ((draw_scale_max_inteisity < 1000000000))
 			{
-				rder = 100000000;
+				scale_step = 100000000;
 			}
 			else if ((draw_scale_max_inteisity < 2500000000))
 			{
-				rder = 250000000;
+				scale_step = 250000000;
 			}
 			else if ((draw_scale_max_inteisity < 5000000000.0))
 			{
-				rder = 500000000;
+				scale_step = 500000000;
 			}
 			else if ((draw_scale_max_inteisity < 10000000000.0))
 			{
-				rder = 1000000000;
+				scale_step = 1000000000;
 			}
 			coef = 1;
 			Point LabelPoint = new Point();
 			do
 			{
 				LabelPoint.X = origin_point.X - 5;
-				LabelPoint.Y = (int) Math.Round(origin_point.Y - rder * coef * coef_ver_axis);
+				LabelPoint.Y = (int) Math.Round(origin_point.Y - scale_step * coef * coef_ver_axis);
 				if (LabelPoint.Y > ver_endpoint.Y)
 				{
-					LabelGraphics.DrawString((rder * coef).ToString(), ScanAxisFont, Brushes.Black, LabelPoint.X - 45, LabelPoint.Y - 10);
+					LabelGraphics.DrawString((scale_step * coef).ToString(), ScanAxisFont, Brushes.Black, LabelPoint.X - 45, LabelPoint.Y - 10);
 					LabelGraphics.DrawLine(PointPen, LabelPoint.X + 5, LabelPoint.Y, hor_endpoint.X, LabelPoint.Y);
 				}
 				coef = coef + 1;
@@ -3093,100 +3093,100 @@ namespace LogPlot_v1._2._2
 			FontSize = 8;
 			ScanAxisFont = new Font("Times New Roman", FontSize, FontStyle.Bold | FontStyle.Italic);
 
-			double rder = 0;
+			double scale_step = 0;
 			if (draw_scale_max_inteisity < 10)
 			{
-				rder = 1;
+				scale_step = 1;
 			}
 			else if ((draw_scale_max_inteisity < 25))
 			{
-				rder = 2;
+				scale_step = 2;
 			}
 			else if ((draw_scale_max_inteisity < 50))
 			{
-				rder = 5;
+				scale_step = 5;
 			}
 			else if ((draw_scale_max_inteisity < 100))
 			{
-				rder = 10;
+				scale_step = 10;
 			}
 			else if ((draw_scale_max_inteisity < 250))
 			{
-				rder = 25;
+				scale_step = 25;
 			}
 			else if ((draw_scale_max_inteisity < 500))
 			{
-				rder = 50;
+				scale_step = 50;
 			}
 			else if ((draw_scale_max_inteisity < 1000))
 			{
-				rder = 100;
+				scale_step = 100;
 			}
 			else if ((draw_scale_max_inteisity < 2500))
 			{
-				rder = 250;
+				scale_step = 250;
 			}
 			else if ((draw_scale_max_inteisity < 5000))
 			{
-				rder = 500;
+				scale_step = 500;
 			}
 			else if ((draw_scale_max_inteisity < 10000))
 			{
-				rder = 1000;
+				scale_step = 1000;
 			}
 			else if ((draw_scale_max_inteisity < 25000))
 			{
-				rder = 2500;
+				scale_step = 2500;
 			}
 			else if ((draw_scale_max_inteisity < 50000))
 			{
-				rder = 5000;
+				scale_step = 5000;
 			}
 			else if ((draw_scale_max_inteisity < 100000))
 			{
-				rder = 10000;
+				scale_step = 10000;
 			}
 			else if ((draw_scale_max_inteisity < 250000))
 			{
-				rder = 25000;
+				scale_step = 25000;
 			}
 			else if ((draw_scale_max_inteisity < 500000))
 			{
-				rder = 50000;
+				scale_step = 50000;
 			}
 			else if ((draw_scale_max_inteisity < 1000000))
 			{
-				rder = 100000;
+				scale_step = 100000;
 			}
 			else if ((draw_scale_max_inteisity < 2500000))
 			{
-				rder = 250000;
+				scale_step = 250000;
 			}
 			else if ((draw_scale_max_inteisity < 5000000))
 			{
-				rder = 500000;
+				scale_step = 500000;
 			}
 			else if ((draw_scale_max_inteisity < 10000000))
 			{
-				rder = 1000000;
+				scale_step = 1000000;
 			}
 			else if ((draw_scale_max_inteisity < 50000000))
 			{
-				rder = 5000000;
+				scale_step = 5000000;
 			}
 			else if ((draw_scale_max_inteisity < 100000000))
 			{
-				rder = 10000000;
+				scale_step = 10000000;
 			}
 			coef = 1;
 			Point LabelPoint = new Point();
 			do
 			{
 				LabelPoint.X = origin_point2.X - 5;
-				LabelPoint.Y = (int) Math.Round(origin_point2.Y - rder * coef * coef_ver_axis2);
+				LabelPoint.Y = (int) Math.Round(origin_point2.Y - scale_step * coef * coef_ver_axis2);
 				if (LabelPoint.Y > ver_endpoint2.Y)
 				{
-					LabelGraphics.DrawString("1E" + (rder * coef).ToString(), ScanAxisFont, Brushes.Black, LabelPoint.X - 30, LabelPoint.Y - 10);
+					LabelGraphics.DrawString("1E" + (scale_step * coef).ToString(), ScanAxisFont, Brushes.Black, LabelPoint.X - 30, LabelPoint.Y - 10);
 					LabelGraphics.DrawLine(PointPen, LabelPoint.X + 5, LabelPoint.Y, hor_endpoint2.X, LabelPoint.Y);
 				}
 				coef = coef + 1;
